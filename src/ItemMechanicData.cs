@@ -1,0 +1,33 @@
+using System;
+
+/// <summary>
+/// Tuning record for one item mechanic; the constructor defaults match the field initializers, so
+/// new ItemMechanicData() and field defaults agree.
+/// </summary>
+public class ItemMechanicData{
+
+    public enum Type {
+        Weapon,
+        CritChance,
+        HitChance,
+        Element
+    }
+
+    public Type type;
+    public int pointCost = 5;
+    public float valueGiven = 1;
+    public int minCount = 1;
+    public int maxCount = 1;
+    public ItemMechanicData(Type type = Type.Weapon,
+                            int pointCost = 5,
+                            float valueGiven = 1,
+                            int minCount = 1,
+                            int maxCount = 1)
+    {
+        this.type = type;
+        this.pointCost = pointCost;
+        this.valueGiven = valueGiven;
+        this.minCount = minCount;
+        this.maxCount = maxCount;
+    }
+}

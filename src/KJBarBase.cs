@@ -1,0 +1,55 @@
+using UnityEngine;using System.Collections;public class KJBarBase:MonoBehaviour{public bool isSmooth=true;public bool flashDown=true;public bool effectDelay=false;public bool flashOnFull=false;protected float currentValue=1;protected float targetValue=1;protected float flashValue=1;KJ.VoidDelegate onComplete;const float MainConvergeFactor=0.22f;const float FlashConvergeFactor=0.08f;const float EffectDelayTimeMax=0.25f;float currentDelay=0;bool isFlashingDown=false;protected bool fullFlashState=false;protected bool isFull=false;public virtual void SetValue(float targetValue,KJ.VoidDelegate _onComplete)
+{onComplete=_onComplete;SetValue(targetValue,false);}public virtual void SetValue(float targetValue=1,bool instant=false)
+{if(targetValue<0)
+{targetValue=0;}
+if(targetValue>1)
+{targetValue=1;}
+if(float.IsNaN(targetValue))
+{targetValue=0;}
+// Full-flash toggling starts only on entering full and stops on leaving it, so repeated calls at 1
+// do not stack timers.
+if(flashOnFull)
+{if(targetValue!=1f&&isFull)
+{isFull=false;KJTime.Remove(RunFullFlash);FullFlashOff();}
+if(targetValue==1f&&!isFull)
+{isFull=true;KJTime.Add(RunFullFlash,0.05f);}}
+this.targetValue=targetValue;if(isSmooth&&!instant)
+{if(flashDown)
+{if(targetValue<currentValue)
+{if(flashValue<currentValue)
+{flashValue=currentValue;}
+if(effectDelay)
+{currentDelay=EffectDelayTimeMax;}
+currentValue=targetValue;isFlashingDown=true;}
+else
+{isFlashingDown=false;}}
+// Run is added on every smooth call; it is removed in End once the values converge.
+KJTime.Add(KJTime.TimeSpaceType.UI,Run);}
+else
+{currentValue=targetValue;flashValue=targetValue;SetBarSizeToProgress();}}virtual protected void FullFlashOn()
+{}
+virtual protected void FullFlashOff()
+{}
+void RunFullFlash()
+{fullFlashState=!fullFlashState;if(fullFlashState)
+{FullFlashOn();}
+else
+{FullFlashOff();}}
+void Run()
+{if(isFlashingDown)
+{if(!effectDelay||currentDelay==0)
+{KJMath.ConvergeToTarget(ref flashValue,currentValue,FlashConvergeFactor,0.005f);if(flashValue==currentValue)
+{End();}}
+else
+{currentDelay-=KJTime.GetTimeSpaceOf(KJTime.TimeSpaceType.UI).DeltaTime;if(currentDelay<0)
+{currentDelay=0;}}}
+else
+{if(flashValue>currentValue)
+{KJMath.ConvergeToTarget(ref flashValue,currentValue,FlashConvergeFactor,0.005f);}
+KJMath.ConvergeToTarget(ref currentValue,targetValue,MainConvergeFactor,0.005f);if(currentValue==targetValue)
+{End();}}
+SetBarSizeToProgress();}void End()
+{if(onComplete!=null)
+{onComplete();onComplete=null;}
+KJTime.Remove(Run);}virtual protected void SetBarSizeToProgress()
+{}}

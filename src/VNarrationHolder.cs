@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VNarrationHolder : KJObject {
+
+	public Text narrationField;
+	public Text headerField;
+	public Text chapterText;
+
+	/// <summary>
+	/// Copies the tween color to all three text fields so they fade together.
+	/// </summary>
+	protected override void SetColor () {
+		narrationField.color = _Color;
+		headerField.color = _Color;
+		chapterText.color = _Color;	
+	}
+}
