@@ -290,6 +290,7 @@ public class DataController
 		profile.storyManager.Decode(LoadString(tStory));
 		profile.DecodeSkillTree(LoadString(tSkillTree));
 		profile.itemManager.Inventory = ItemCollection.Decode(LoadString(tInventory));
+		ClearNullInventory(profile.itemManager.Inventory);
 	}
 	
 	/// <summary>

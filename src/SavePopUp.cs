@@ -91,6 +91,9 @@ public class SavePopUp : KJPopUpContent
 
             }
         }
+        Profile profile = new Profile { UDID = "SN" + (saveLoadIndex + 1) + "_" };
+        DataController.LoadPreviewFromCloud(profile);
+        plate.Deploy(profile, d, delegate { SetPlateToEvo(plate, saveLoadIndex, mode); });
     }
 
     private void Save1()

@@ -21,13 +21,13 @@ public class StoryCharacter
     }
 	
 	/// <summary>
-	/// While tempAlign is None the default align is returned, so setting None clears the override.
+	/// While tempAlign is Auto the default align is returned, so setting Auto clears the override.
 	/// </summary>
 	public StoryScript.Align TempAlign
 	{
 		get
 		{
-			if (tempAlign == StoryScript.Align.None)
+			if (tempAlign == StoryScript.Align.Auto)
 			{
 				return align;
 			}

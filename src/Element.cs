@@ -1,0 +1,6 @@
+global using Sonny;
+
+namespace Sonny
+{
+    public enum Element { Physical, Fire, Frost, Lightning, Nature, Shadow }
+}

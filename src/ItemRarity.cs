@@ -1,0 +1,4 @@
+namespace Sonny
+{
+    public enum ItemRarity { Common, Uncommon, Rare, Secret }
+}
