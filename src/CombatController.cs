@@ -71,7 +71,7 @@ public class CombatController : MonoBehaviour
 	{
 		Unit unit = new Unit();
 		unit.CopyFrom(data);
-		unit.Initialize(team == playerTeam);
+		unit.Initialize(data.UDID == Profile.PlayerUnitProfile.UID);
 		team.Add(unit);
 
 		VUnit vUnit = (Instantiate(Resources.Load("VUnit")) as GameObject).GetComponent<VUnit>();
@@ -241,7 +241,7 @@ public class CombatController : MonoBehaviour
 	bool CheckEnd()
 	{
 		foreach(Unit unit in deadList)
-			if(unit.vUnit.isReadyToBeTerminated)
+			if(unit.vUnit.isReadyToBeTerminated && unit.vUnit.gameObject.activeSelf)
 				unit.vUnit.Terminate();
 
 		if(playerTeam.IsDefeated)

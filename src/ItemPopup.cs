@@ -18,23 +18,17 @@ public class ItemPopup : KJPopUpContent
     [SerializeField]
     Text compareField;
     [SerializeField]
-    GameObject priceHolder;
-    [SerializeField]
     Text priceField;
-    [SerializeField]
-    GameObject unitSelector;
+    // The selected unit's name, between the unit arrows.
     [SerializeField]
     Text unitField;
+    // Each button is its label's object.
     [SerializeField]
-    GameObject button1;
+    Text button1;
     [SerializeField]
-    Text label1;
+    Text button2;
     [SerializeField]
-    GameObject button2;
-    [SerializeField]
-    Text label2;
-    [SerializeField]
-    GameObject equipToAnotherButton;
+    Text equipToAnotherButton;
 
     Item item;
     KJ.VoidDelegate onPress1;
@@ -67,12 +61,13 @@ public class ItemPopup : KJPopUpContent
         p.frame.sprite = ItemStore.FrameFor(item);
         p.nameField.text = item.name.ToUpper();
         p.statsField.text = StatsOf(item);
-        p.label1.text = label1;
-        p.label2.text = label2;
-        p.button2.SetActive(onPress2 != null);
-        p.priceHolder.SetActive(hasPrice);
+        p.button1.text = label1;
+        p.button2.text = label2;
+        p.equipToAnotherButton.text = "Equip";
+        p.button2.gameObject.SetActive(onPress2 != null);
+        p.priceField.gameObject.SetActive(hasPrice);
         p.SetPrice(Mathf.RoundToInt(item.SellPrice));
-        p.unitSelector.SetActive(canSelectUnit && itemController != null);
+        p.unitField.gameObject.SetActive(canSelectUnit && itemController != null);
         p.CalibrateUnit();
 
         KJPopUp.Deploy(p);
@@ -119,8 +114,8 @@ public class ItemPopup : KJPopUpContent
         unitField.text = unit.unitData.name;
         // Once another unit is selected, the owner's piece can only move to it.
         bool moving = onEquipToAnother != null && UnitIndex != ownerIndex;
-        equipToAnotherButton.SetActive(moving);
-        button1.SetActive(onPress1 != null && !moving);
+        equipToAnotherButton.gameObject.SetActive(moving);
+        button1.gameObject.SetActive(onPress1 != null && !moving);
 
         compareField.text = string.Empty;
         if (showCompare)

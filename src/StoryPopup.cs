@@ -156,6 +156,11 @@ public class StoryPopup : KJPopUpContent, IPointerClickHandler
     {
         Profile.Singleton.storyManager.CompleteStory(script.UID);
         KJPopUp.Close();
+        // A tutorial chain's end story gives back the input the chain kept locked.
+        if (!KJSingleton<TutorialController>.Singleton.TutorialInProgress)
+        {
+            KJInput.Unlock();
+        }
         if (onDone != null)
         {
             onDone();

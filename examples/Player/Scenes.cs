@@ -80,7 +80,7 @@ public static class Scenes
         });
     }
 
-    static void Button(MapScene map, string field, KJ.VoidDelegate onClick)
+    static void Button(MapScene map, string field, PELVODEX.VoidDelegate onClick)
     {
         KJButtonCore button = (KJButtonCore)Get(map, field);
         button.SetActionDelegate(onClick);
