@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A behaviour that keeps its own x, y, z, scale and colour and projects them onto its transform.
-/// With AutoProjection on, every change of x, y, z or Scale projects at once; otherwise Project()
+/// With AutoProjection on (the default), every change of x, y, z or Scale projects at once; otherwise Project()
 /// does it. Colour changes go through SetColor, which subclasses override.
 /// </summary>
 public class KJObject : MonoBehaviour
@@ -12,7 +12,7 @@ public class KJObject : MonoBehaviour
     protected Color _Color = Color.white;
     public bool isFlipped;
 
-    public bool AutoProjection { get; set; }
+    public bool AutoProjection { get; set; } = true;
 
     public float x
     {

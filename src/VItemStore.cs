@@ -88,7 +88,7 @@ public class VItemStore : KJUIObject, IPointerClickHandler
         {
             if (_itemPanel == null)
             {
-                _itemPanel = GameObject.Find("ItemPanel").GetComponent<ItemPanel>();
+                GameObject go = GameObject.Find("ItemPanel"); _itemPanel = go != null ? go.GetComponent<ItemPanel>() : null;
             }
             return _itemPanel;
         }
