@@ -145,7 +145,8 @@ public class CombatController : MonoBehaviour
 
 	/// <summary>
 	/// What a button of the ability grid does: the acting unit uses its ability at that index on the
-	/// unit tapped (on itself for a self ability), if the ability is ready.
+	/// unit tapped, if the ability is ready. A self ability, or one aimed at the other side than the
+	/// unit tapped (a heal on an enemy), goes where the unit itself would aim it.
 	/// </summary>
 	public void OnPickAbility(int index)
 	{
@@ -154,8 +155,8 @@ public class CombatController : MonoBehaviour
 			return;
 
 		Ability ability = playerUnit.abilityList[index];
-		if(ability.targetType == AbilityData.Target.Self)
-			target = playerUnit;
+		if(ability.targetType == AbilityData.Target.Self || (ability.targetType == AbilityData.Target.Ally) != (target.team == playerTeam))
+			target = playerUnit.PickTarget(ability);
 
 		isPlayerTurn = false;
 		combatScene.HideAbilityGrid();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The profile's inventory and the shop stock of the furthest zone.
+/// The profile's inventory and the shop stock of the current zone.
 /// </summary>
 public class ItemManager
 {
@@ -35,14 +35,14 @@ public class ItemManager
     }
 
     /// <summary>
-    /// Refills the profile's shop with the stock of the furthest zone reached, each item at that
-    /// zone's level.
+    /// Refills the profile's shop with the stock of the current zone, each item at that zone's
+    /// level.
     /// </summary>
     public void ResetShopItem()
     {
         Profile profile = Profile.Singleton;
-        ShopCollection stock = ShopPool.Singleton.itemShopDic[profile.zoneMaxId];
-        int level = ZonePool.Singleton.zoneList[profile.zoneMaxId].level;
+        ShopCollection stock = ShopPool.Singleton.itemShopDic[profile.zoneId];
+        int level = ZonePool.Singleton.zoneList[profile.zoneId].level;
         profile.shopItem.Clear();
         for (int i = 0; i < stock.Length && i < stock.itemMaxPerZone; i++)
         {

@@ -410,21 +410,21 @@ public class KJCanary: MonoBehaviour {
 
     public static void DisableSoundEffects()
     {
-        PlayerPrefs.SetInt(tSound, 0);
+        PlayerPrefs.SetInt(tSound + "On", 0);
         PlayerPrefs.Save();
         IsSoundEnabled = false;
     }
 
     public static void EnableSoundEffects()
     {
-        PlayerPrefs.SetInt(tSound, 1);
+        PlayerPrefs.SetInt(tSound + "On", 1);
         PlayerPrefs.Save();
         IsSoundEnabled = true;
     }
 
     public static void DisableMusic()
     {
-        PlayerPrefs.SetInt(tMusic, 0);
+        PlayerPrefs.SetInt(tMusic + "On", 0);
         PlayerPrefs.Save();
         Mute();
         Singleton.StopBGMusic();
@@ -432,7 +432,7 @@ public class KJCanary: MonoBehaviour {
 
     public static void EnableMusic()
     {
-        PlayerPrefs.SetInt(tMusic, 1);
+        PlayerPrefs.SetInt(tMusic + "On", 1);
         PlayerPrefs.Save();
         StartMusic();
         Singleton.PlayBGMusic(Profile.Singleton.zoneId + 1);

@@ -42,4 +42,13 @@ public class KJMenuButton : MonoBehaviour
     {
         KJMath.SetX(transform, x);
     }
+
+    // A label set without Calibrate (ScreenPopup's) shows from the next frame.
+    void Update()
+    {
+        if (bodyText.text != label)
+        {
+            Calibrate();
+        }
+    }
 }

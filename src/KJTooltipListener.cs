@@ -11,6 +11,12 @@ public class KJTooltipListener : MonoBehaviour, IPointerEnterHandler, IPointerEx
 
     Item item;
 
+    // The tooltip starts hidden until an item is hovered.
+    void Start()
+    {
+        hoverTooltips.Initialize();
+    }
+
     public void SetItem(Item item)
     {
         this.item = item;

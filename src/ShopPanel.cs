@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The shop's stock ("ShopPanel"): one VShopPanel per item of Profile.shopItem, the furthest
+/// The shop's stock ("ShopPanel"): one VShopPanel per item of Profile.shopItem, the current
 /// zone's catalogue. Buying puts a copy of the item in the inventory.
 /// </summary>
 public class ShopPanel : MonoBehaviour
@@ -14,14 +14,11 @@ public class ShopPanel : MonoBehaviour
     const int COLUMNS = 4;
 
     /// <summary>
-    /// The stock is not saved, so a loaded profile gets its zone's stock here.
+    /// The stock is not saved and follows the current zone, so it is filled on every visit.
     /// </summary>
     public void Calibrate()
     {
-        if (Profile.Singleton.shopItem.Count == 0)
-        {
-            Profile.Singleton.itemManager.ResetShopItem();
-        }
+        Profile.Singleton.itemManager.ResetShopItem();
         slots = new VShopPanel[Profile.Singleton.shopItem.Count];
         for (int i = 0; i < slots.Length; i++)
         {

@@ -33,6 +33,7 @@ public class StatInfoPopup : KJPopUpContent
     {
         StatInfoPopup p = KJPopUp.GetNew<StatInfoPopup>("StatInfoPopup");
 
+        p.SetText(header, body);
         p.SetButton1(button1, onPress1);
         p.SetButton2(button2, onPress2);
         p.CenterButtons();

@@ -14,7 +14,7 @@ public class UnitPool : KJSingleton<UnitPool>
     // id|name|icon|type (N, M mini-boss, B boss, A ally)|power|defense|speed|life (ratings in
     // tenths)|abilities|sound (F flesh, M metal, B beast)|tip
     static readonly string[] units = {
-        "S1|Sonny|UnitSonny2|A|24|20|20|35|SP_STRIKE;SP_REGENERATE;SP_BASH|F|",
+        "S1|Sonny|UnitSonny2|A|36|24|20|60|SP_STRIKE;SP_REGENERATE;SP_BASH|F|",
         "S2|Darkara|UnitZPCI|A|22|20|22|30|A_SLASH;A_CLEAVE;A_MEND|F|",
         "E1|Rook|UnitE1|A|24|18|24|28|A_SHOT;A_CLEAVE;A_NOVA|F|",
         "E2|Wren|UnitE2|A|20|24|18|34|A_SLASH;A_MEND;A_NOVA|M|",

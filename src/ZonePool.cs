@@ -26,14 +26,19 @@ public class ZonePool : KJSingleton<ZonePool>
             zone.GroundIcon = "Ground" + (i + 1);
             zone.SkyIcon = "Sky" + (i + 1);
             if (i % 2 == 1) zone.MidIcon = "Mid" + (i + 1);
+            // Zones 1..8 are unlocked by a zone change: the World plays their start comic once
+            // (zone 0 starts with "Comic1"; zone 9 only marks the game as beaten).
+            if (i >= 1 && i <= 8) zone.start_comic_id = "StartZone" + i;
             string p = "Z" + (i + 1) + "_";
             // '#' stands for the zone's prefix; '|' separates waves.
+            // Sonny fights Patient Zero alone: one enemy a wave there.
+            string pair = i == 0 ? "#A" : "#A,#B";
             AddFight(zone, zone.fightList, p, 0, i == 0 ? "#A" : "#A|#A,#B");
-            AddFight(zone, zone.fightList, p, 0, "#A,#B|#B");
+            AddFight(zone, zone.fightList, p, 0, pair + "|#B");
             // Firewell Factory's mini-boss is the War Lizard.
-            AddFight(zone, zone.fightList, p, 1, i == 3 ? "#A,#B|SALAMANDER" : "#A,#B|#MINI").hasMiniBoss = true;
-            AddFight(zone, zone.fightList, p, 1, "#A,#B|#A,#B");
-            AddFight(zone, zone.fightList, p, 2, "#A,#B|#BOSS").hasBigBoss = true;
+            AddFight(zone, zone.fightList, p, 1, i == 3 ? "#A,#B|SALAMANDER" : pair + "|#MINI").hasMiniBoss = true;
+            AddFight(zone, zone.fightList, p, 1, pair + "|" + pair);
+            AddFight(zone, zone.fightList, p, 2, pair + "|#BOSS").hasBigBoss = true;
             AddFight(zone, zone.trainList, p, 0, "#A,#B");
             AddFight(zone, zone.trainList, p, 0, "#B,#B");
             zoneList.Add(zone);

@@ -62,6 +62,14 @@ public abstract class GameTest : IDisposable
         Assert.Empty(EngineHost.Errors.Select(e => e.ToString()));
     }
 
+    /// <summary>Quits this run as the Player does, then starts it again on the same PlayerPrefs file.</summary>
+    protected static void Restart()
+    {
+        Game.Quit();
+        RestoreStatics();
+        Game.Boot();
+    }
+
     static IEnumerable<Type> StaticHolders()
     {
         Type[] types = typeof(KJAppStart).Assembly.GetTypes().Concat(typeof(Game).Assembly.GetTypes()).ToArray();

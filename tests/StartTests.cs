@@ -32,4 +32,44 @@ public class StartTests : GameTest
         Run("call SplashScene.OnPress", "tick 120");
         Assert.Equal("Splash", Application.loadedLevelName);
     }
+
+    [Fact]
+    public void CoreIsSetUpOnceAcrossSceneLoads()
+    {
+        Run("tick 30");
+        KJTransitioner first = KJCore.Singleton.Transitioner;
+        Load("Map");
+        Load("Splash");
+        Assert.Same(first, KJCore.Singleton.Transitioner);
+        Assert.Single(Game.Live(typeof(KJTransitioner)));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void TapWithASavedSlotGoesToLoad()
+    {
+        // Only the last slot holds data.
+        Run("tick 30");
+        Profile.Singleton.UDID = "SN3_";
+        Load("Map");
+        Restart();
+        Run("tick 30", "call SplashScene.OnPress", "tick 120");
+        Assert.Equal("Load", Application.loadedLevelName);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void StoredSettingsAreAppliedOnNextStart()
+    {
+        Run("tick 30", "call SplashScene.VideoSettings", "call ScreenPopup.Resolution3", "call KJPopUp.Close");
+        KJSingleton<AchievementManager>.Singleton.EventDamage(20000);
+        Restart();
+        Run("tick 30");
+        Assert.Equal(1440, Screen.width);
+        Assert.Equal(810, Screen.height);
+        // Full screen is on when no setting was stored before.
+        Assert.True(Screen.fullScreen);
+        Assert.True(KJSingleton<AchievementManager>.Singleton.sonnyAchievementController.GetAchievementData("Impact").isCompleted);
+        AssertNoErrors();
+    }
 }

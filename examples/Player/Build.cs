@@ -17,7 +17,7 @@ public static class Build
     static readonly Dictionary<string, int> Counts = new Dictionary<string, int>
     {
         { "WorldScene.mapButtonList", 9 },      // zones 1..9 (zone ids start at 1; progress reaches 9)
-        { "ScreenPopup.resulutionBtns", 6 },    // Awake fills five entries, Resolution5 reads index 5
+        { "ScreenPopup.resulutionBtns", 5 },    // Awake fills five entries (no button calls Resolution5)
     };
 
     // Serialized fields the code never reads: no live object for them.
@@ -25,7 +25,7 @@ public static class Build
     {
         "PartyScene.partyPlate",
         // Set by the code after the copy is made.
-        "VItemPanel.itemController", "TutorialPointer.camSubject",
+        "VItemPanel.itemController", "TutorialPointer.camSubject", "VUnit.combatBar",
     };
 
     public static GameObject Object(string name, Transform parent = null, params Type[] components)
