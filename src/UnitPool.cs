@@ -36,12 +36,13 @@ public class UnitPool : KJSingleton<UnitPool>
         "Apex|Z9_CINDER;Z9_ASHSTORM;Z9_CATACLYSM|Apex Sovereign|M|The Apex Sovereign is the strongest foe of all.",
     };
 
-    // role id|name after the zone word|type|power|defense|speed|life|abilities (#0 strike, #1 special, #2 super)
+    // role id|name after the zone word|type|power|defense|speed|life|abilities (#0 strike, #1 special,
+    // #2 super)|tip (a boss gives its zone's)
     static readonly string[] roles = {
-        "A|Drone|N|8|6|8|8|G_STRIKE;#1",
-        "B|Brute|N|10|8|10|10|#0;#1;G_MEND",
-        "MINI|Champion|M|12|10|10|20|#0;#1;G_ENRAGE",
-        "BOSS||B|11|12|10|25|#0;#1;#2;G_ENRAGE",
+        "A|Drone|N|8|6|8|8|G_STRIKE;#1|Drones fall fast: clear them first to cut the damage you take.",
+        "B|Brute|N|10|8|10|10|#0;#1;G_MEND|Brutes mend their allies: strike them down before the others.",
+        "MINI|Champion|M|12|10|10|20|#0;#1;G_ENRAGE|A Champion hits twice as hard below half health: heal before you finish it.",
+        "BOSS||B|11|12|10|25|#0;#1;#2;G_ENRAGE|",
     };
 
     protected override void OnInitialize()
@@ -64,7 +65,7 @@ public class UnitPool : KJSingleton<UnitPool>
                 string abilities = role[7].Replace("#0", set[0]).Replace("#1", set[1]).Replace("#2", set[2]);
                 Add(id + "|" + (isBoss ? zone[2] : zone[0] + " " + role[1]) + "|" + id + "|" + role[2] + "|"
                     + role[3] + "|" + role[4] + "|" + role[5] + "|" + role[6] + "|" + abilities + "|" + zone[3]
-                    + "|" + (isBoss ? zone[4] : string.Empty));
+                    + "|" + (isBoss ? zone[4] : role[8]));
             }
         }
     }

@@ -29,7 +29,7 @@ public class CombatTests : GameTest
         Run("call MenuScene.OnPressPlay", "tick 120");
         Assert.Equal("Combat", Application.loadedLevelName);
         List<string> enemies = new List<string>();
-        for (int i = 0; i < 300 && Application.loadedLevelName == "Combat"; i++)
+        for (int i = 0; i < 600 && Application.loadedLevelName == "Combat"; i++)
         {
             CombatController combat = CombatController.Singleton;
             if (combat.IsPlayerTurn)

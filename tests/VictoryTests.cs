@@ -130,7 +130,7 @@ public class VictoryTests : GameTest
     }
 
     [Fact]
-    public void LossShowsDefeatedAndBossTipAndCountsLosingStreak()
+    public void LossShowsDefeatedAndEnemyTipAndCountsLosingStreak()
     {
         EndFight(0, 4, false);
         int gold = P.Gold, streak = P.losingStreak;
@@ -140,8 +140,9 @@ public class VictoryTests : GameTest
 
         string shown = Shown();
         Assert.Contains("text: DEFEATED", shown);
-        // Before the first zone is cleared only the enemies' own tips are given: here the boss's.
-        Assert.Contains("text: " + KJSingleton<UnitPool>.Singleton.unitDic["Z1_BOSS"].tip[0], shown);
+        // Before the first zone is cleared only the fight's enemies give tips.
+        Assert.Contains(P.Fight.waveList.SelectMany(w => w.unitIdList).SelectMany(id => KJSingleton<UnitPool>.Singleton.unitDic[id].tip),
+            tip => shown.Contains("text: " + tip + "\n"));
         Assert.Equal(streak + 1, P.losingStreak);
         Assert.Equal(gold, P.Gold);
         Assert.Equal(4, P.fightMaxId);

@@ -15,7 +15,7 @@ public static class Scenes
         Scene("Party", c => Set(Build.Add<PartyScene>("Party Controller", c), "partyPlatePrefab", Build.Prefab("PartyPlate")));
         Scene("Shop", Shop);
         Scene("Inventory", Inventory);
-        Scene("Victory", c => Set(Build.Add<VictoryScene>("Victory Controller", c), "partyPlatePrefab", Build.Prefab("PartyPlate")));
+        Scene("Victory", Victory);
         Scene("World", World);
         Scene("Credit", c => Build.Add<CreditScene>("Credit Controller", c), Pool("Credit", 16));
         Scene("Achievement", c => Set(Build.Add<AcheivementScene>("Achievement Controller", c), "prefab", Build.Prefab("Achievement").GetComponent<Achievement>()));
@@ -110,6 +110,14 @@ public static class Scenes
         Set(panel, "itemController", items);
         Set(items, "itemPanel", panel);
         Set(items, "itemStore", store);
+    }
+
+    static void Victory(Transform canvas)
+    {
+        VictoryScene victory = Build.Add<VictoryScene>("Victory Controller", canvas);
+        Set(victory, "partyPlatePrefab", Build.Prefab("PartyPlate"));
+        // The party's plates sit on the victory panel, which gives way to the loot card.
+        late.Add(() => ((GameObject)Get(victory, "partyHolder")).transform.SetParent(((GameObject)Get(victory, "victoryPanel")).transform, false));
     }
 
     static void World(Transform canvas)
