@@ -51,6 +51,7 @@ public class DataController
 	static string tWidth = "tWidth";
 	static string tHeight = "tHeight";
 	static string tFullScreen = "tFullScreen";
+	static string tShaking = "tShaking";
 	
 	public static string tCannotBeCompletePhysiotherapy = "tCannotBeCompletePhysiotherapy";
 	public static string tCannotBeCompleteAdamant = "tCannotBeCompleteAdamant";
@@ -210,6 +211,7 @@ public class DataController
 		SetInt(tWidth, KJSingleton<AchievementManager>.Singleton.screenWidth);
 		SetInt(tHeight, KJSingleton<AchievementManager>.Singleton.screenHeight);
 		SetString(tFullScreen, KJSingleton<AchievementManager>.Singleton.fullScreen.ToString());
+		SetString(tShaking, KJSingleton<AchievementManager>.Singleton.enableShaking.ToString());
 	}
 	
 	public static void LoadAchievement()
@@ -219,6 +221,7 @@ public class DataController
 		KJSingleton<AchievementManager>.Singleton.screenHeight = LoadInt(tHeight);
 		// Full screen defaults to on when the key is missing; the width and height default to 0.
 		KJSingleton<AchievementManager>.Singleton.fullScreen = bool.Parse(LoadString(tFullScreen,"true"));
+		KJSingleton<AchievementManager>.Singleton.enableShaking = bool.Parse(LoadString(tShaking, "true"));
 	}
 		
 	/// <summary>

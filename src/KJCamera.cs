@@ -26,10 +26,15 @@ public class KJCamera : KJSingleton<KJCamera>
 
     /// <summary>
     /// Jolts the camera back and forth on one axis each frame; the magnitude shrinks by decay each
-    /// frame and the shake ends after time seconds or once it is under 0.1.
+    /// frame and the shake ends after time seconds or once it is under 0.1. With camera shake turned
+    /// off in the display settings it does nothing.
     /// </summary>
     public static void Shake(float magnitude, ShakeAxis axis, float decay, float time)
     {
+        if (!KJSingleton<AchievementManager>.Singleton.enableShaking)
+        {
+            return;
+        }
         KJCamera c = Singleton;
         c.shakeMagnitude = magnitude;
         c.shakeAxis = axis;

@@ -121,6 +121,11 @@ public class PopupTests : GameTest
             Restart();
             Run("tick 1");
             Assert.False(AchievementManager.Singleton.fullScreen);
+            Assert.False(AchievementManager.Singleton.enableShaking);
+            Vector3 still = Camera.main.transform.localPosition;
+            KJCamera.Shake(30, KJCamera.ShakeAxis.Y, 0.95f, 0.85f);
+            Run("tick 5");
+            Assert.Equal(still, Camera.main.transform.localPosition);
             Assert.Equal(960, Screen.width);
             Assert.Equal(600, Screen.height);
             AssertNoErrors();
