@@ -12,7 +12,7 @@ if(flashOnFull)
 {if(targetValue!=1f&&isFull)
 {isFull=false;KJTime.Remove(RunFullFlash);FullFlashOff();}
 if(targetValue==1f&&!isFull)
-{isFull=true;KJTime.Add(RunFullFlash,0.05f);}}
+{isFull=true;KJTime.Add(RunFullFlash,0.05f,0);}}
 this.targetValue=targetValue;if(isSmooth&&!instant)
 {if(flashDown)
 {if(targetValue<currentValue)

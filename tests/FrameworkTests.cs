@@ -123,7 +123,13 @@ public class FrameworkTests : GameTest
         Run("tick 5");
         Assert.Equal(Color.yellow, bar.mainBar.color);
         Assert.False(gradient.enabled);
+        // A full bar keeps toggling its flash every 0.05 s until it leaves full.
+        Run("tick 3");
+        Assert.True(gradient.enabled);
+        Run("tick 3");
+        Assert.False(gradient.enabled);
         bar.SetValue(0.5f, true);
+        Run("tick 6");
         Assert.True(gradient.enabled);
         AssertNoErrors();
     }

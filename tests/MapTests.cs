@@ -60,7 +60,7 @@ public class MapTests : GameTest
         Assert.Equal(fights - 1, bar.segmentHolder.transform.childCount);
         Assert.Equal(2f / fights, bar.mainBar.rectTransform.rect.width / bar.maxWidth, 2);
         Assert.All(Buttons, b => Assert.True(IsLocked(b), b));
-        Assert.False(Badges.Any(Badge));
+        Assert.DoesNotContain(Badges, Badge);
         // A locked button does nothing.
         Run("click KJButtonCore 0", "tick 90");
         Assert.Equal("Map", Application.loadedLevelName);

@@ -146,7 +146,7 @@ public class VictoryTests : GameTest
         Assert.Equal(streak + 1, P.losingStreak);
         Assert.Equal(gold, P.Gold);
         Assert.Equal(4, P.fightMaxId);
-        Assert.Equal(0, Game.Live(typeof(PartyPlate)).Count());
+        Assert.Empty(Game.Live(typeof(PartyPlate)));
 
         Press();
         Assert.Equal("Map", Application.loadedLevelName);
