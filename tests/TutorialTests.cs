@@ -131,5 +131,20 @@ public class TutorialTests : GameTest
         KJSingleton<TutorialController>.Singleton.StartTutorial("Combat");
         Assert.False(KJSingleton<TutorialController>.Singleton.TutorialInProgress);
         Assert.False(KJInput.IsLocked);
+        Assert.DoesNotContain("popup: StoryPopup", Prompt("Combat"));
+
+        // A scene's prompter shows its story and starts its chain only when the chain may start.
+        DebugProfile.disableTutorial = false;
+        Assert.Contains("popup: StoryPopup", Prompt("Combat"));
+        Assert.True(KJSingleton<TutorialController>.Singleton.TutorialInProgress);
+        Assert.True(KJInput.IsLocked);
+    }
+
+    static string Prompt(string chain)
+    {
+        TutorialPrompter prompter = new GameObject("Prompter " + chain).AddComponent<TutorialPrompter>();
+        Scenes.Set(prompter, "tutorialChainId", chain);
+        Scenes.Set(prompter, "storyUID", "T_0");
+        return Run("tick 2", "show");
     }
 }
