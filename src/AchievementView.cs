@@ -41,8 +41,7 @@ public class AchievementView : MonoBehaviour
         nameField.text = data.name;
         descField.text = data.desc;
         holder.SetActive(true);
-        // A second achievement restarts the time on screen.
-        KJTime.Remove(Hide);
+        // A second achievement restarts the time on screen (re-adding replaces the timer).
         KJTime.Add(Hide, showTime, 1);
     }
 

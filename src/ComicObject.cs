@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A part of a comic page that stays hidden until showDelay has passed, then appears. Init runs
+/// A part of a comic page that stays hidden until showDelay has passed, then appears (a page left
+/// early never shows it: KJTime drops the timer of a destroyed behaviour). Init runs
 /// from Start; ComicDialog, which reads its text first, calls Init from its own Start.
 /// </summary>
 public class ComicObject : MonoBehaviour
@@ -18,12 +19,6 @@ public class ComicObject : MonoBehaviour
     {
         transform.localScale = Vector3.zero;
         KJTime.Add(Show, showDelay, 1);
-    }
-
-    // A page left early must not show its parts afterwards.
-    void OnDestroy()
-    {
-        KJTime.Remove(Show);
     }
 
     protected virtual void Show()

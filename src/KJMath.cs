@@ -42,17 +42,4 @@ public static class KJMath
         p.y = y;
         component.transform.localPosition = p;
     }
-
-    /// <summary>
-    /// A KJObject keeps its own position, so it is placed through it.
-    /// </summary>
-    public static void SetX(KJObject kjObject, float x)
-    {
-        kjObject.SetX(x);
-    }
-
-    public static void SetY(KJObject kjObject, float y)
-    {
-        kjObject.SetY(y);
-    }
 }

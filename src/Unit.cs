@@ -48,7 +48,7 @@ public class Unit : UnitData
     }
 
     /// <summary>
-    /// Sets each ability's hit and crit odds against the target, for the ability grid to show.
+    /// Sets each ability's hit and crit odds against the target the player tapped.
     /// </summary>
     public void CalibrateForTarget(Unit target)
     {
