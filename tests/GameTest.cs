@@ -51,6 +51,20 @@ public abstract class GameTest : IDisposable
         return Game.Live(typeof(T)).Cast<T>().ElementAt(index);
     }
 
+    protected static Profile P { get { return Profile.Singleton; } }
+
+    /// <summary>A serialized field of a scene object, as the inspector shows it.</summary>
+    protected static T Field<T>(object owner, string name)
+    {
+        return (T)Scenes.Get(owner, name);
+    }
+
+    /// <summary>A pointer click on a menu button (a popup's buttons are these).</summary>
+    protected static void Press(KJMenuButton button)
+    {
+        button.ButtonCore.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
     /// <summary>The texts that the player sees, as `show` prints them.</summary>
     protected static string Shown()
     {

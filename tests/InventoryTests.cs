@@ -1,13 +1,11 @@
 using System.Linq;
 using Sonny;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>The Inventory: the selected unit's slots, moving items between units and inventory, and the items themselves.</summary>
 public class InventoryTests : GameTest
 {
-    static Profile P { get { return Profile.Singleton; } }
     static ItemCollection Gear(int unit) { return P.UnitByIndex(unit).equipment; }
 
     static Item NewItem(string id, int upgradeLevel = 0)
@@ -140,7 +138,7 @@ public class InventoryTests : GameTest
         Run("call VItemStore[0].OnTap", "call ItemPopup.OnPress1", "tick 30");
         Assert.Contains("text: CONFIRM SELL", Shown());
         Assert.Equal(gold, P.Gold);
-        ((KJMenuButton)Scenes.Get(Live<StandardPopup>(), "button2")).ButtonCore.OnPointerClick(new PointerEventData(null));
+        Press(Field<KJMenuButton>(Live<StandardPopup>(), "button2"));
         Run("tick 30");
         Assert.Equal(gold + pay, P.Gold);
         Assert.Empty(Profile.Inventory.itemList);

@@ -6,12 +6,7 @@ using Xunit;
 /// <summary>The Map screen (MapScene) and its menu (MenuScene).</summary>
 public class MapTests : GameTest
 {
-    static Profile P { get { return Profile.Singleton; } }
 
-    static T Field<T>(object owner, string name)
-    {
-        return (T)Scenes.Get(owner, name);
-    }
 
     static KJButtonCore Button(string name)
     {
@@ -22,7 +17,7 @@ public class MapTests : GameTest
     static bool IsLocked(string name)
     {
         KJButtonCore b = Button(name);
-        Image icon = b.GetComponentsInChildren<Image>(false)[1];
+        Image icon = b.GetComponentsInChildren<Image>()[1];
         Assert.Equal(!b.enabled, icon.sprite != null && icon.sprite.name == "bLock");
         return !b.enabled;
     }
@@ -144,7 +139,7 @@ public class MapTests : GameTest
         Assert.Contains("popup: StandardPopup", shown);
         Assert.Contains("text: TRAINING", shown);
         // TRAIN: the popup's second button.
-        Field<KJMenuButton>(Live<StandardPopup>(), "button2").ButtonCore.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Press(Field<KJMenuButton>(Live<StandardPopup>(), "button2"));
         Run("tick 2");
         shown = Shown();
         Assert.Contains("text: LOCKED", shown);

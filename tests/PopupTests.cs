@@ -1,16 +1,11 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The settings and display popups, and the message popups (StandardPopup, StatInfoPopup).</summary>
 public class PopupTests : GameTest
 {
-    static T Field<T>(object owner, string name)
-    {
-        return (T)Scenes.Get(owner, name);
-    }
 
     static SettingsPopup OpenSettings()
     {
@@ -18,11 +13,6 @@ public class PopupTests : GameTest
         Load("Map");
         Run("key Escape", "tick 2");
         return Live<SettingsPopup>();
-    }
-
-    static void Press(KJMenuButton button)
-    {
-        button.ButtonCore.OnPointerClick(new PointerEventData(null));
     }
 
     [Fact]

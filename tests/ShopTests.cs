@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>The Shop: the current zone's stock, buying, selling, equipping and the inventory pages.</summary>
 public class ShopTests : GameTest
 {
-    static Profile P { get { return Profile.Singleton; } }
 
     // The shop opened from the map of a profile that has reached zone 2 and plays zone 1.
     static void OpenShop(int gold, params string[] inventory)

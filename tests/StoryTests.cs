@@ -10,7 +10,7 @@ public class StoryTests : GameTest
 
     static VStoryCharacter Side(string field)
     {
-        return (VStoryCharacter)typeof(StoryPopup).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Popup);
+        return Field<VStoryCharacter>(Popup, field);
     }
 
     // The Splash scene starts the game's core, then the scene is loaded as the game fades to it.

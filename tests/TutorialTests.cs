@@ -6,14 +6,9 @@ using Xunit;
 /// <summary>Tutorial chains: TutorialCondition, TutorialController, TutorialPointer, KJInteractable and KJInput's lock.</summary>
 public class TutorialTests : GameTest
 {
-    static object Field(object owner, string name)
-    {
-        return Scenes.Get(owner, name);
-    }
-
     static MapButton[] ZoneButtons
     {
-        get { return (MapButton[])Field(Live<WorldScene>(), "mapButtonList"); }
+        get { return Field<MapButton[]>(Live<WorldScene>(), "mapButtonList"); }
     }
 
     // The Player's click on the button of the given object.
@@ -33,9 +28,9 @@ public class TutorialTests : GameTest
         TutorialPointer pointer = KJSingleton<TutorialController>.Singleton.tutorialPointer;
         GameObject zone1 = ZoneButtons[0].gameObject;
         Assert.True(pointer.gameObject.activeSelf);
-        Assert.Equal(zone1.transform.position, ((GameObject)Field(pointer, "pointerHolder")).transform.position);
+        Assert.Equal(zone1.transform.position, Field<GameObject>(pointer, "pointerHolder").transform.position);
         // The step has no tooltip: its plate is hidden.
-        Assert.False(((GameObject)Field(pointer, "tutorialPlateObject")).activeSelf);
+        Assert.False(Field<GameObject>(pointer, "tutorialPlateObject").activeSelf);
         Assert.False(KJInput.IsUnlockedLockedFor(ZoneButtons[1].gameObject));
         Assert.True(KJInput.IsUnlockedLockedFor(zone1));
 
@@ -78,7 +73,7 @@ public class TutorialTests : GameTest
         GameObject self = Linked("T2_TapSelf"), heal = Linked("T2_TapHeal");
         Run("tick 2");
         TutorialPointer pointer = KJSingleton<TutorialController>.Singleton.tutorialPointer;
-        Transform plate = ((GameObject)Field(pointer, "tutorialPlateObject")).transform;
+        Transform plate = Field<GameObject>(pointer, "tutorialPlateObject").transform;
         KJSingleton<TutorialController>.Singleton.StartTutorial("Heal");
         Assert.True(KJInput.IsLocked);
         // The first step waits 1.2 s.
@@ -96,7 +91,7 @@ public class TutorialTests : GameTest
         Run(Click(self), "tick 40");
         Assert.Contains("text: Click on this ability to use it.", Shown());
         Assert.Equal(-150, plate.localPosition.y);
-        Assert.Equal(-1, ((Image)Field(pointer, "tutorialPlate")).rectTransform.localScale.y);
+        Assert.Equal(-1, Field<Image>(pointer, "tutorialPlate").rectTransform.localScale.y);
         Assert.True(KJInput.IsUnlockedLockedFor(heal));
 
         // The end records the chain and keeps input locked until its story has been read.

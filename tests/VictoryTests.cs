@@ -5,7 +5,6 @@ using Xunit;
 /// <summary>The Victory scene after a fight: rewards, progress, loot, where it leads; the loss screen.</summary>
 public class VictoryTests : GameTest
 {
-    static Profile P { get { return Profile.Singleton; } }
 
     static AchievementData Achievement(string id)
     {

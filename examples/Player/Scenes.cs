@@ -146,11 +146,16 @@ public static class Scenes
     // Sets a serialized (non-public) field as the inspector would.
     public static void Set(object owner, string field, object value)
     {
-        owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(owner, value);
+        Field(owner, field).SetValue(owner, value);
     }
 
     public static object Get(object owner, string field)
     {
-        return owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+        return Field(owner, field).GetValue(owner);
+    }
+
+    static System.Reflection.FieldInfo Field(object owner, string field)
+    {
+        return owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
     }
 }

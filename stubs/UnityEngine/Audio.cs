@@ -5,16 +5,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    // A blank clip (Resources gives every clip as one): it has no length.
     public sealed class AudioClip : Object
     {
         internal AudioClip() { }
-        public int samples { get; private set; }
-        public int frequency { get; private set; }
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
-        }
     }
 
     public sealed class AudioSource : Behaviour
@@ -29,12 +23,9 @@ namespace UnityEngine
         [NonSerialized] bool playing;
         [NonSerialized] float startTime;
 
-        float Length { get { return clip is null ? 0f : clip.length; } }
-        float Elapsed { get { return Math.Max(0f, Time.time - startTime); } }
-
-        // A non-looping clip ends once its length has played (a blank clip after the frame it started in).
-        public bool isPlaying { get { return playing && (loop || Time.time - startTime <= Length); } }
-        public float time { get { return !playing ? 0f : Length <= 0f ? Elapsed : loop ? Elapsed % Length : Math.Min(Elapsed, Length); } }
+        // A blank clip that does not loop ends after the frame it started in.
+        public bool isPlaying { get { return playing && (loop || Time.time <= startTime); } }
+        public float time { get { return playing ? Math.Max(0f, Time.time - startTime) : 0f; } }
 
         public void Play() { playing = true; startTime = Time.time; }
         public void PlayDelayed(float delay) { Play(); startTime += delay; }
@@ -44,16 +35,12 @@ namespace UnityEngine
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             var copy = eventData == null ? null : new Dictionary<string, object>(eventData);
             EngineHost.AnalyticsEvents.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, copy));
-            return AnalyticsResult.Ok;
         }
     }
 }

@@ -11,6 +11,7 @@ namespace UnityEngine
     public static class EngineHost
     {
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        internal static readonly List<string> SceneNames = new List<string>();
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly List<GameObject> live = new List<GameObject>();
@@ -24,17 +25,15 @@ namespace UnityEngine
         static bool quitDone;
 
         internal static readonly HashSet<KeyCode> keysThisFrame = new HashSet<KeyCode>();
-        internal static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+        internal static readonly bool[] mouse = new bool[3], mouseUp = new bool[3];
 
         #region Host API
-        public static List<string> SceneNames { get; } = new List<string>();
         public static Vector3 MousePosition { get; set; }
         public static bool QuitRequested { get; internal set; }
         public static string ResourcesFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         static string prefsFile = Path.Combine(Environment.CurrentDirectory, "saves", "playerprefs.txt");
         public static string PrefsFile { get { return prefsFile; } set { prefsFile = value; PlayerPrefs.Drop(); } }
         public static Action<string> Log { get; set; } = Console.WriteLine;
-        public static IEnumerable<GameObject> Objects { get { return live.ToArray(); } }
         // Exceptions thrown by game code that the player loop caught and logged, as Unity does.
         public static List<Exception> Errors { get; } = new List<Exception>();
         public static List<KeyValuePair<string, IDictionary<string, object>>> AnalyticsEvents { get; } = new List<KeyValuePair<string, IDictionary<string, object>>>();
@@ -47,12 +46,10 @@ namespace UnityEngine
             scenes[name] = build;
         }
         public static void RegisterPrefab(string name, Func<GameObject> build) { prefabBuilders[name] = build; prefabs.Remove(name); }
-        public static bool IsAsset(GameObject go) { return go.isAsset; }
 
         public static void PressKey(KeyCode key) { keysThisFrame.Add(key); }
         public static void SetMouseButton(int button, bool down)
         {
-            if (down && !mouse[button]) mouseDown[button] = true;
             if (!down && mouse[button]) mouseUp[button] = true;
             mouse[button] = down;
         }
@@ -81,7 +78,6 @@ namespace UnityEngine
             foreach (Object o in doomed) DestroyNow(o);
             if (pendingScene != null) LoadPending();
             keysThisFrame.Clear();
-            Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseUp, 0, 3);
         }
 
@@ -105,7 +101,7 @@ namespace UnityEngine
             dirtyGraphics.Clear();
             pendingScene = null;
             keysThisFrame.Clear();
-            foreach (bool[] a in new[] { mouse, mouseDown, mouseUp }) Array.Clear(a, 0, 3);
+            foreach (bool[] a in new[] { mouse, mouseUp }) Array.Clear(a, 0, 3);
             MousePosition = Vector3.zero;
             Time.Reset();
             QuitRequested = quitDone = false;
@@ -114,7 +110,7 @@ namespace UnityEngine
             Screen.Reset();
             CursorTexture = null;
             prefabs.Clear();
-            Resources.ClearCache();
+            Resources.UnloadUnusedAssets();
             PlayerPrefs.Drop();
             Errors.Clear();
             AnalyticsEvents.Clear();

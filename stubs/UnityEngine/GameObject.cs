@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] readonly Transform tr;
         [NonSerialized] internal bool isAsset, keep, active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -24,7 +23,6 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (tr.parent is null || tr.parent.gameObject.activeInHierarchy); } }
@@ -54,7 +52,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
@@ -64,8 +61,7 @@ namespace UnityEngine
             foreach (Transform c in tr.children.ToArray())
                 foreach (GameObject g in c.gameObject.Tree(includeInactive)) yield return g;
         }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray(); }
 
@@ -80,14 +76,10 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string tag) { return go.CompareTag(tag); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
@@ -108,10 +100,5 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool awoken, started, onEnableCalled;
-    }
-
-    public class AsyncOperation
-    {
-        public bool isDone { get; internal set; }
     }
 }

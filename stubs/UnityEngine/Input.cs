@@ -21,20 +21,15 @@ namespace UnityEngine
 
     public class Input
     {
-        // A key pressed by the host is down, up and held during the next frame only.
-        public static bool GetKey(KeyCode key) { return EngineHost.keysThisFrame.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return EngineHost.keysThisFrame.Contains(key); }
+        // A key pressed by the host is up (and held) during the next frame only.
         public static bool GetKeyUp(KeyCode key) { return EngineHost.keysThisFrame.Contains(key); }
-
-        public static bool GetMouseButton(int button) { return EngineHost.mouse[button]; }
-        public static bool GetMouseButtonDown(int button) { return EngineHost.mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return EngineHost.mouseUp[button]; }
 
         // The default input manager's "Fire1": the left mouse button or left Ctrl.
         public static bool GetButton(string buttonName)
         {
             if (buttonName != "Fire1") throw new ArgumentException("Input Button " + buttonName + " is not setup.");
-            return EngineHost.mouse[0] || GetKey(KeyCode.LeftControl);
+            return EngineHost.mouse[0] || GetKeyUp(KeyCode.LeftControl);
         }
         public static Vector3 mousePosition { get { return EngineHost.MousePosition; } }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { EngineHost.Log(Text(message)); }
-        public static void LogWarning(object message) { EngineHost.Log("Warning: " + Text(message)); }
         public static void LogError(object message) { EngineHost.Log("Error: " + Text(message)); }
     }
 
@@ -17,7 +16,7 @@ namespace UnityEngine
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
         {
-            get { return EngineHost.FindAll(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+            get { return EngineHost.FindAll(typeof(Camera), false).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
         }
     }
 

@@ -11,11 +11,10 @@ namespace UnityEngine
     {
         static int lastId;
         [NonSerialized] internal bool destroyed;
-        [NonSerialized] int id = ++lastId;
+        [NonSerialized] readonly int id = ++lastId;
         string m_Name = "";
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         internal static bool Alive(Object o) { return !(o is null) && !o.destroyed; }
@@ -33,26 +32,14 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
 
         #region Instantiate
-        public static Object Instantiate(Object original) { return Clone(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
+        public static Object Instantiate(Object original) { return Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
         // Deep copy of the GameObject tree; references into the copied tree point at the copies, others are shared.
-        static Object Clone(Object original, Transform parent, bool worldStays)
+        static Object Clone(Object original)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src is null)
-            {
-                Object c = (Object)original.MemberwiseClone();
-                c.id = ++lastId;
-                c.destroyed = false;
-                c.name = original.name + "(Clone)";
-                return c;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             EngineHost.BeginBuild(EngineHost.InAsset);
             try
@@ -61,7 +48,6 @@ namespace UnityEngine
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
                 copy.name = src.name + "(Clone)";
-                if (!(parent is null)) copy.transform.SetParent(parent, worldStays);
                 return (Object)map[original];
             }
             finally { EngineHost.EndBuild(); }
@@ -140,14 +126,6 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (!(go is null)) { Transform t = go.transform; while (!(t.parent is null)) t = t.parent; t.gameObject.keep = true; }
-        }
-
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        static Object[] FindObjectsOfType(Type type)
-        {
-            if (type == typeof(GameObject)) return EngineHost.Objects.Where(g => g.activeInHierarchy).ToArray();
-            return EngineHost.FindAll(type, false).ToArray();
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for Unity's Resources API and asset types (TextAsset, Sprite, Texture2D, Material); it is not the engine.
-// Text assets come from files under EngineHost.ResourcesFolder, prefabs from EngineHost.RegisterPrefab;
+// Text assets come from the .xml files under EngineHost.ResourcesFolder, prefabs from EngineHost.RegisterPrefab;
 // images, materials and sounds are blank placeholders named after their path.
 using System;
 using System.Collections.Generic;
@@ -11,34 +11,23 @@ namespace UnityEngine
     public class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".bytes" };
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        // A registered prefab, else a text asset.
+        public static Object Load(string path) { return (Object)EngineHost.LoadPrefab(path) ?? Asset(path, typeof(TextAsset)); }
+        public static T Load<T>(string path) where T : Object { return (T)Asset(path, typeof(T)); }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        static Object Asset(string path, Type type)
         {
-            Type type = systemTypeInstance;
-            bool any = type == typeof(Object);
-            if (any || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                GameObject go = EngineHost.LoadPrefab(path);
-                if (!(go is null)) return any || type == typeof(GameObject) ? go : go.GetComponent(type);
-                if (!any) return null;
-            }
             string key = type.FullName + ":" + path;
             Object asset;
             if (cache.TryGetValue(key, out asset)) return asset;
             string last = path.Substring(path.LastIndexOf('/') + 1);
-            if (any || type == typeof(TextAsset))
+            if (type == typeof(TextAsset))
             {
-                foreach (string ext in textExtensions)
-                {
-                    string file = Path.Combine(EngineHost.ResourcesFolder, path + ext);
-                    if (File.Exists(file)) { asset = new TextAsset(File.ReadAllBytes(file)) { name = last }; break; }
-                }
+                string file = Path.Combine(EngineHost.ResourcesFolder, path + ".xml");
+                if (File.Exists(file)) asset = new TextAsset(File.ReadAllBytes(file)) { name = last };
             }
-            else if (!type.IsAbstract)
+            else
             {
                 asset = (Object)Activator.CreateInstance(type, true);
                 asset.name = last;
@@ -48,41 +37,26 @@ namespace UnityEngine
         }
 
         // Drops the loaded-asset cache; objects still referenced stay valid. Registered prefabs stay loaded.
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            ClearCache();
-            return new AsyncOperation { isDone = true };
-        }
-        internal static void ClearCache() { cache.Clear(); }
+        public static void UnloadUnusedAssets() { cache.Clear(); }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes { get { return data; } }
         public string text { get { using (var r = new StreamReader(new MemoryStream(data), Encoding.UTF8, true)) return r.ReadToEnd(); } }
-        public override string ToString() { return text; }
     }
 
-    public class Texture : Object
+    public class Texture2D : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
+        internal Texture2D() { }
     }
 
-    public class Texture2D : Texture
-    {
-        internal Texture2D() : this(100, 100) { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-
+    // A blank 100 x 100 image.
     public class Sprite : Object
     {
-        internal Sprite() { texture = new Texture2D(); rect = new Rect(0, 0, texture.width, texture.height); }
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
+        internal Sprite() { }
+        public Rect rect { get { return new Rect(0, 0, 100, 100); } }
     }
 
     public class Material : Object

@@ -6,10 +6,6 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static int targetFrameRate { get; set; } = -1;
         public static bool isEditor { get { return false; } }
-
-        // Loads at the end of the current frame, as Unity does.
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         // Asks the host to end its loop; the host then runs OnApplicationQuit through EngineHost.Quit.
         public static void Quit() { EngineHost.QuitRequested = true; }
     }
@@ -19,6 +15,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
+        // Loads at the end of the current frame, as Unity does.
         public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
         public static void LoadScene(int sceneBuildIndex)
         {

@@ -36,7 +36,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, m_Parent)) return;
@@ -63,55 +62,24 @@ namespace UnityEngine
         #endregion
     }
 
+    // Anchors and pivot stay at the centre (neither the game nor the host moves them): the rect is the
+    // size about the pivot, and anchoredPosition is the local position.
     public sealed class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
 
-        Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_Pivot = new Vector2(0.5f, 0.5f);
-        Vector2 m_SizeDelta = new Vector2(100f, 100f);
+        internal Vector2 m_Size = new Vector2(100f, 100f);
 
         internal RectTransform() { }
 
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-
-        Rect ParentRect { get { return parent is RectTransform p ? p.rect : new Rect(0, 0, 0, 0); } }
-
-        // The rect in local space: its size is the parent's size over the anchor span plus sizeDelta.
-        public Rect rect
-        {
-            get
-            {
-                Vector2 size = m_SizeDelta + Vector2.Scale(ParentRect.size, m_AnchorMax - m_AnchorMin);
-                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
-            }
-        }
-
-        // The point in the parent's rect that anchoredPosition is measured from.
-        Vector2 AnchorReference
-        {
-            get
-            {
-                Rect p = ParentRect;
-                Vector2 a = m_AnchorMin + Vector2.Scale(m_AnchorMax - m_AnchorMin, m_Pivot);
-                return p.min + Vector2.Scale(p.size, a);
-            }
-        }
+        public Rect rect { get { return new Rect(-m_Size.x / 2f, -m_Size.y / 2f, m_Size.x, m_Size.y); } }
 
         public Vector2 anchoredPosition
         {
-            get { return (Vector2)localPosition - AnchorReference; }
-            set { Vector2 r = AnchorReference; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
+            get { return localPosition; }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Vector2 d = m_SizeDelta;
-            d[i] = size - ParentRect.size[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = d;
-        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) { m_Size[(int)axis] = size; }
     }
 }

@@ -1,10 +1,7 @@
-// Stands in for Unity's UI API (UnityEngine.UI, Canvas, UnityEvent, EventSystems); it is not the engine.
+// Stands in for Unity's UI API (UnityEngine.UI, Canvas, EventSystems); it is not the engine.
 // Nothing is drawn: graphics keep their state and rebuild their quad at the end of a frame.
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -19,38 +16,21 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        float m_ScaleFactor = 1f;
-        // With a CanvasScaler the scale follows the screen size, as the scaler sets it in Unity.
+        // A CanvasScaler beside it sets the scale (constant pixel size, its scaleFactor), as in Unity.
         public float scaleFactor
         {
-            get { UI.CanvasScaler s = GetComponent<UI.CanvasScaler>(); return s != null && s.enabled ? s.ScaleFor() : m_ScaleFactor; }
-            set { m_ScaleFactor = value; }
+            get { UI.CanvasScaler s = GetComponent<UI.CanvasScaler>(); return s != null && s.enabled ? s.scaleFactor : 1f; }
         }
-    }
-}
-
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    [Serializable]
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
     }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
 
     public class EventSystem : MonoBehaviour { }
 
@@ -94,9 +74,7 @@ namespace UnityEngine.UI
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; SetVerticesDirty(); } }
         public void SetNativeSize()
         {
-            if (m_Sprite is null) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = m_Sprite.rect.size;
+            if (!(m_Sprite is null)) rectTransform.m_Size = m_Sprite.rect.size;
         }
     }
 
@@ -105,13 +83,11 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         public int fontSize = 14;
         public TextAnchor alignment = TextAnchor.UpperLeft;
-        public float lineSpacing = 1f;
-        public bool supportRichText = true;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; SetVerticesDirty(); } }
 
-        // Layout estimate: glyphs half the font size wide, lines fontSize * lineSpacing high, wrapped at the rect's width.
-        string[] Lines { get { return (supportRichText ? Regex.Replace(m_Text, "<[^>]+>", "") : m_Text).Split('\n'); } }
+        // Layout estimate: glyphs half the font size wide, lines fontSize high, wrapped at the rect's width.
+        string[] Lines { get { return m_Text.Split('\n'); } }
         float CharWidth { get { return fontSize * 0.5f; } }
         public float preferredWidth { get { return m_Text.Length == 0 ? 0f : Lines.Max(l => l.Length) * CharWidth; } }
         public float preferredHeight
@@ -132,47 +108,21 @@ namespace UnityEngine.UI
                         for (; used > perLine; used -= perLine) lines++;
                     }
                 }
-                return lines * fontSize * lineSpacing;
+                return lines * fontSize;
             }
         }
     }
 
     public class Slider : MonoBehaviour
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-        public SliderEvent onValueChanged = new SliderEvent();
-
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-        // Clamped to the range; listeners hear of real changes only.
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (v == m_Value) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        [SerializeField] float m_Value;
+        // Kept in the slider's default 0..1 range.
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 
     public class CanvasScaler : MonoBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
-        public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
         public Vector2 referenceResolution = new Vector2(800, 600);
-        public float matchWidthOrHeight;
         public float scaleFactor = 1f;
-
-        // Unity's "match width or height" blend, done in log space.
-        internal float ScaleFor()
-        {
-            if (uiScaleMode != ScaleMode.ScaleWithScreenSize) return scaleFactor;
-            double w = Math.Log(Screen.width / referenceResolution.x, 2), h = Math.Log(Screen.height / referenceResolution.y, 2);
-            return (float)Math.Pow(2, w + (h - w) * Mathf.Clamp01(matchWidthOrHeight));
-        }
     }
 }
