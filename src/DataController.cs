@@ -14,10 +14,12 @@ public class DataController
 	const string Token = "$";
 
 	/// <summary>
-	/// Used only until a profile method replaces it with the UDID; achievement and setting calls
-	/// made before that go under this prefix.
+	/// Slot 1's prefix until a profile method replaces it with the UDID. Achievements and screen
+	/// settings are one set for the whole game: they are always written and read under this
+	/// first prefix, which Splash reads before any slot is chosen.
 	/// </summary>
 	static string profileKey = "SN1_";
+	static readonly string settingsKey = profileKey;
 	
 	static string tLevel		= "tLevel";
 	static string tZoneId		= "tZoneId";
@@ -206,22 +208,28 @@ public class DataController
 	
 	public static void SaveAchievement()
 	{
+		string slotKey = profileKey;
+		profileKey = settingsKey;
 		SetString(tAchievementManager, KJSingleton<AchievementManager>.Singleton.sonnyAchievementController.Encode());
 		
 		SetInt(tWidth, KJSingleton<AchievementManager>.Singleton.screenWidth);
 		SetInt(tHeight, KJSingleton<AchievementManager>.Singleton.screenHeight);
 		SetString(tFullScreen, KJSingleton<AchievementManager>.Singleton.fullScreen.ToString());
 		SetString(tShaking, KJSingleton<AchievementManager>.Singleton.enableShaking.ToString());
+		profileKey = slotKey;
 	}
 	
 	public static void LoadAchievement()
 	{
+		string slotKey = profileKey;
+		profileKey = settingsKey;
 		KJSingleton<AchievementManager>.Singleton.sonnyAchievementController.Decode(LoadString(tAchievementManager));
 		KJSingleton<AchievementManager>.Singleton.screenWidth = LoadInt(tWidth);
 		KJSingleton<AchievementManager>.Singleton.screenHeight = LoadInt(tHeight);
 		// Full screen defaults to on when the key is missing; the width and height default to 0.
 		KJSingleton<AchievementManager>.Singleton.fullScreen = bool.Parse(LoadString(tFullScreen,"true"));
 		KJSingleton<AchievementManager>.Singleton.enableShaking = bool.Parse(LoadString(tShaking, "true"));
+		profileKey = slotKey;
 	}
 		
 	/// <summary>
