@@ -42,6 +42,7 @@ public class CombatController : MonoBehaviour
 	void Start()
 	{
 		fight = Profile.Singleton.Fight;
+		KJCanary.Singleton.SwitchToCombat();
 
 		playerTeam = new Team(true);
 		enemyTeam = new Team(false);

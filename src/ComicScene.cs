@@ -61,6 +61,7 @@ public class ComicScene : MonoBehaviour
         }
         if (panel.ambientName.Length > 0)
         {
+            KJCanary.Singleton.StopBGMusic();
             KJCanary.Singleton.PlayBGMusic(panel.ambientName);
         }
         KJTime.Add(Next, panel.terminateTime, 1);

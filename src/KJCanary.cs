@@ -218,7 +218,7 @@ public class KJCanary: MonoBehaviour {
             ExecuteNextBar();
         }
 
-        // All music starts silent; StartMusic or PlayRenderedMusic fade it in.
+        // All music starts silent; StartMusic, PlayRenderedMusic or PlayBGMusic bring it in.
         Mute();
 
         SetPosition();
@@ -333,11 +333,7 @@ public class KJCanary: MonoBehaviour {
         if (zoneID != bgMusicId)
         {
             bgMusicId = zoneID;
-            string musicName = "BG_Z" + zoneID;
-            if (Singleton.clipDictionary.ContainsKey(musicName))
-            {
-                Singleton.BGAmbientTrack.SetAndPlayClip(Singleton.clipDictionary[musicName], true, 0.0f);
-            }
+            PlayBGMusic("BG_Z" + zoneID);
         }
     }
 
@@ -347,6 +343,8 @@ public class KJCanary: MonoBehaviour {
         if (Singleton.clipDictionary.ContainsKey(musicName))
         {
             Singleton.BGAmbientTrack.SetAndPlayClip(Singleton.clipDictionary[musicName], true, 0.0f);
+            // Brought up from the mute, to the level ChangeMusicVolume gives the ambient track.
+            Singleton.BGAmbientTrack.SetVolumeTarget(MasterMusicVolume, 0.0f);
         }
     }
 

@@ -7,9 +7,10 @@ public class AudioTests : GameTest
 {
     static KJCanary Canary { get { return KJCanary.Singleton; } }
 
+    // The playing sources whose clip's name starts so.
     static AudioSource[] Playing(string clip)
     {
-        return Canary.GetComponents<AudioSource>().Where(s => s.isPlaying && s.clip != null && s.clip.name == clip).ToArray();
+        return Canary.GetComponents<AudioSource>().Where(s => s.isPlaying && s.clip != null && s.clip.name.StartsWith(clip)).ToArray();
     }
 
     [Fact]
@@ -92,6 +93,38 @@ public class AudioTests : GameTest
         Assert.Single(Playing("BG_Z1"));
         Assert.All(Canary.Tracks, t => Assert.Equal(0.5f, t.CurrentAudioSource.volume));
         Assert.Equal(1, PlayerPrefs.GetInt("tMusicOn", -1));
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AmbienceFollowsTheMusicVolumeCombatSwitchesToTheLayersAndComicsPlayOneAmbience()
+    {
+        Run("tick 30");
+        Canary.ChangeMusicVolume(0.5f);
+        Restart();
+        Run("tick 30");
+        Load("Map");
+        // The ambient track at the music volume, under the music volume: 0.5 × 0.5.
+        Assert.Equal(0.25f, Playing("BG_Z1").Single().volume);
+
+        Profile.Singleton.fightMaxId = 1;
+        Run("call MenuScene.OnPressPlay", "tick 600");
+        Assert.Equal("Combat", Application.loadedLevelName);
+        Assert.True(Canary.TrackOf(KJCanary.TrackType.Ruby).CurrentAudioSource.volume > 0f);
+        Assert.True(Canary.TrackOf(KJCanary.TrackType.Obsidian).CurrentAudioSource.volume > 0f);
+        Assert.All(Playing("Overworld").Concat(Playing("BG_Z")), s => Assert.Equal(0f, s.volume));
+
+        Load("Victory");
+        Run("tick 200");
+        Assert.Equal(0.5f, Playing("Overworld").Single().volume);
+        Assert.Equal(0.25f, Playing("BG_Z1").Single().volume);
+
+        Profile.Singleton.zoneId = Profile.Singleton.zoneMaxId = 1;
+        Load("Map");
+        Assert.Single(Playing("BG_Z"));
+        Run("call SettingsPopup.Deploy", "tick 10", "call SettingsPopup.OnComic", "tick 90");
+        Assert.Equal("Comic", Application.loadedLevelName);
+        Assert.Equal("BG_Z1", Playing("BG_Z").Single().clip.name);
         AssertNoErrors();
     }
 }
