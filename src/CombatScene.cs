@@ -46,7 +46,9 @@ public class CombatScene : MonoBehaviour
 		this.target = target;
 
 		foreach(KJMenuButton b in abilityButtons)
+		{
 			Destroy(b.gameObject);
+		}
 		abilityButtons.Clear();
 
 		for(int i = 0; i < caster.abilityList.Count; i++)

@@ -8,17 +8,11 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
 {
-    public delegate void ObjectDelegate(GameObject gameObject);
-
     public bool isLocked;
     public bool isDraggable;
     public KJ.VoidDelegate actionVoidDelegate;
-    // Run on the button a drag is released over, with the dragged object.
-    public ObjectDelegate objectDelegate;
 
     KJ.VoidDelegate dragEndDelegate;
-    bool wasDropped;
-    static KJButtonCore hovered;
 
     public void SetActionDelegate(KJ.VoidDelegate d)
     {
@@ -53,7 +47,6 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        wasDropped = false;
         if (!IsUsable)
         {
             return;
@@ -83,13 +76,6 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
         KJTime.Remove(FollowPointer);
         KJInput.EndDrag();
-        if (hovered != null && hovered != this && hovered.objectDelegate != null)
-        {
-            // Dropped on another button: it takes the object, and this release is no click.
-            KJInput.dropConfirmed = true;
-            wasDropped = true;
-            hovered.objectDelegate(gameObject);
-        }
         if (dragEndDelegate != null)
         {
             dragEndDelegate();
@@ -98,9 +84,8 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (wasDropped || !IsUsable)
+        if (!IsUsable)
         {
-            wasDropped = false;
             return;
         }
 
@@ -122,7 +107,6 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        hovered = this;
         if (Animator != null)
         {
             Animator.HoverIn();
@@ -131,10 +115,6 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        if (hovered == this)
-        {
-            hovered = null;
-        }
         if (Animator != null)
         {
             Animator.HoverOut();

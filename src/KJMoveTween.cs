@@ -20,9 +20,18 @@ public class KJMoveTween : KJV3Tween
         base.OnProgress(progress);
         if (kjObject != null)
         {
-            if (modVector.x != 0f) kjObject.x = currentVector.x;
-            if (modVector.y != 0f) kjObject.y = currentVector.y;
-            if (modVector.z != 0f) kjObject.z = currentVector.z;
+            if (modVector.x != 0f)
+            {
+                kjObject.x = currentVector.x;
+            }
+            if (modVector.y != 0f)
+            {
+                kjObject.y = currentVector.y;
+            }
+            if (modVector.z != 0f)
+            {
+                kjObject.z = currentVector.z;
+            }
             if (!kjObject.AutoProjection)
             {
                 kjObject.Project();
@@ -31,9 +40,18 @@ public class KJMoveTween : KJV3Tween
         else if (gameObject != null)
         {
             Vector3 p = gameObject.transform.localPosition;
-            if (modVector.x != 0f) p.x = currentVector.x;
-            if (modVector.y != 0f) p.y = currentVector.y;
-            if (modVector.z != 0f) p.z = currentVector.z;
+            if (modVector.x != 0f)
+            {
+                p.x = currentVector.x;
+            }
+            if (modVector.y != 0f)
+            {
+                p.y = currentVector.y;
+            }
+            if (modVector.z != 0f)
+            {
+                p.z = currentVector.z;
+            }
             gameObject.transform.localPosition = p;
         }
     }

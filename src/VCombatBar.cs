@@ -57,14 +57,20 @@ public class VCombatBar : MonoBehaviour
 	public void Hide(bool instant = false)
 	{
 		if(instant)
+		{
 			transform.localScale = Vector3.zero;
+		}
 		else
+		{
 			KJTween.ScaleTo(gameObject, 0f, ShowTime);
+		}
 	}
 
 	void Update()
 	{
 		if(vUnit != null)
+		{
 			transform.localPosition = new Vector3(vUnit.x, vUnit.y + OffsetY, 0);
+		}
 	}
 }

@@ -88,7 +88,8 @@ public class VItemStore : KJUIObject, IPointerClickHandler
         {
             if (_itemPanel == null)
             {
-                GameObject go = GameObject.Find("ItemPanel"); _itemPanel = go != null ? go.GetComponent<ItemPanel>() : null;
+                GameObject go = GameObject.Find("ItemPanel");
+                _itemPanel = go != null ? go.GetComponent<ItemPanel>() : null;
             }
             return _itemPanel;
         }

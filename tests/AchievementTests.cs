@@ -27,7 +27,7 @@ public class AchievementTests : GameTest
 
     static string Saved()
     {
-        return PlayerPrefs.GetString(Profile.Singleton.UDID + "tAchievementManager");
+        return PlayerPrefs.GetString(Profile.Singleton.UDID + "tAchievementManager", "");
     }
 
     [Fact]

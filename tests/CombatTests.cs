@@ -104,6 +104,9 @@ public class CombatTests : GameTest
         ally.ModifyHP(-ally.HP.max / 2);
         enemy.ModifyHP(-1);
         float allyHP = ally.HP.current, enemyHP = enemy.HP.current;
+        // Enemies' life bars are red; the party's keep the bar's green.
+        Color enemyLife = Field<KJBar>(enemy.vUnit.combatBar, "hpBar").mainBar.color, allyLife = Field<KJBar>(ally.vUnit.combatBar, "hpBar").mainBar.color;
+        Assert.True(enemyLife.r > 0.5f && enemyLife.g < 0.1f && allyLife.g > 0.5f && allyLife.r < 0.5f);
 
         Use(enemy, 1); // SP_REGENERATE
         for (int i = 0; i < 120 && ally.HP.current == allyHP; i++) Run("tick 1");

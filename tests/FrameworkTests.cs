@@ -66,30 +66,25 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void DragFollowsPointerAndDropOnAnotherButtonIsNoClick()
+    public void DragFollowsPointerUntilReleased()
     {
         KJButtonCore drag = new GameObject("Drag").AddComponent<KJButtonCore>();
-        KJButtonCore slot = new GameObject("Slot").AddComponent<KJButtonCore>();
         drag.isDraggable = true;
-        bool clicked = false, ended = false;
-        GameObject dropped = null;
-        drag.SetActionDelegate(() => clicked = true);
+        bool ended = false;
         drag.SetDragEndDelegate(() => ended = true);
-        slot.objectDelegate = go => dropped = go;
-        KJInput.dropConfirmed = true;
 
         drag.OnPointerDown(Pointer);
-        Assert.True(KJInput.isDragging && !KJInput.dropConfirmed);
+        Assert.True(KJInput.isDragging);
         Assert.Same(drag, KJInput.dragObject);
         EngineHost.MousePosition = new Vector3(120f, 80f, 0f);
         Run("tick 2");
         Assert.Equal(new Vector3(120f, 80f, 0f), drag.transform.position);
 
-        slot.OnPointerEnter(Pointer);
         drag.OnPointerUp(Pointer);
-        drag.OnPointerClick(Pointer);
-        Assert.True(!KJInput.isDragging && KJInput.dragObject == null && KJInput.dropConfirmed && ended && !clicked);
-        Assert.Same(drag.gameObject, dropped);
+        EngineHost.MousePosition = Vector3.zero;
+        Run("tick 2");
+        Assert.True(!KJInput.isDragging && KJInput.dragObject == null && ended);
+        Assert.Equal(new Vector3(120f, 80f, 0f), drag.transform.position);
     }
 
     [Fact]
@@ -118,10 +113,10 @@ public class FrameworkTests : GameTest
 
         KJUIGradient gradient = (KJUIGradient)Scenes.Get(bar, "mainGradient");
         bar.flashOnFull = true;
-        bar.flashFullColorOn = Color.yellow;
+        bar.flashFullColorOn = Formula.yellowFirstColor;
         bar.SetValue(1f, true);
         Run("tick 5");
-        Assert.Equal(Color.yellow, bar.mainBar.color);
+        Assert.Equal(Formula.yellowFirstColor, bar.mainBar.color);
         Assert.False(gradient.enabled);
         // A full bar keeps toggling its flash every 0.05 s until it leaves full.
         Run("tick 3");

@@ -44,7 +44,7 @@ public class MapTests : GameTest
     public void MapSavesShowsZoneProgressLocksEarlyButtonsAndPlaysItsMusic()
     {
         OpenMap(0, 0, 2);
-        Assert.Equal("Map", PlayerPrefs.GetString(P.UDID + "tSaveScene"));
+        Assert.Equal("Map", PlayerPrefs.GetString(P.UDID + "tSaveScene", ""));
         string shown = Shown();
         Assert.Contains("text: " + P.Zone.name, shown);
         Assert.Contains("audio: Overworld2", shown);
@@ -54,6 +54,8 @@ public class MapTests : GameTest
         // One part per fight: a divider between each two.
         Assert.Equal(fights - 1, bar.segmentHolder.transform.childCount);
         Assert.Equal(2f / fights, bar.mainBar.rectTransform.rect.width / bar.maxWidth, 2);
+        // The bar's graphic carries its gradient's green.
+        Assert.True(bar.mainBar.color.g > 0.5f && bar.mainBar.color.r < 0.5f);
         Assert.All(Buttons, b => Assert.True(IsLocked(b), b));
         Assert.DoesNotContain(Badges, Badge);
         // A locked button does nothing.
@@ -164,7 +166,7 @@ public class MapTests : GameTest
             Assert.Equal(jump[1], Application.loadedLevelName);
         }
         Assert.False(P.newShop);
-        Assert.Equal("False", PlayerPrefs.GetString(P.UDID + "tNewShop"));
+        Assert.Equal("False", PlayerPrefs.GetString(P.UDID + "tNewShop", ""));
         AssertNoErrors();
     }
 

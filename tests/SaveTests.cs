@@ -62,11 +62,11 @@ public class SaveTests : GameTest
         Assert.Equal("EMPTY | ", Plate(0));
         Assert.Equal("EMPTY | ", Plate(1));
         Assert.Equal(Preview(0, 0, 1, 100), Plate(2));
-        Assert.False(PlayerPrefs.HasKey("SN1_tHasData"));
-        Assert.False(PlayerPrefs.HasKey("SN1_tUnitManager"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("SN1_tHasData", -1));
+        Assert.Null(PlayerPrefs.GetString("SN1_tUnitManager", null));
         // Settings and flags stay.
-        Assert.True(PlayerPrefs.HasKey("SN1_tAchievementManager"));
-        Assert.True(PlayerPrefs.HasKey("SN1_tNewShop"));
+        Assert.NotNull(PlayerPrefs.GetString("SN1_tAchievementManager", null));
+        Assert.NotNull(PlayerPrefs.GetString("SN1_tNewShop", null));
         AssertNoErrors();
     }
 
@@ -84,9 +84,9 @@ public class SaveTests : GameTest
         Run("call SaveLoadPlate[1].OnPick", "tick 120");
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.False(KJPopUp.Singleton.IsShowing);
-        Assert.Equal(777, PlayerPrefs.GetInt("SN2_tGold"));
-        Assert.Equal(1, PlayerPrefs.GetInt("SN2_tFightMax"));
-        Assert.Equal(Profile.Singleton.unitManager.Encode(), PlayerPrefs.GetString("SN2_tUnitManager"));
+        Assert.Equal(777, PlayerPrefs.GetInt("SN2_tGold", 0));
+        Assert.Equal(1, PlayerPrefs.GetInt("SN2_tFightMax", 0));
+        Assert.Equal(Profile.Singleton.unitManager.Encode(), PlayerPrefs.GetString("SN2_tUnitManager", ""));
 
         // Spent after the save; loading slot 2 brings the saved profile back.
         Profile.Singleton.Gold = 5;

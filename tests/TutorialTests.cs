@@ -45,7 +45,7 @@ public class TutorialTests : GameTest
         Run("tick 90", "call ComicScene.OnTap", "tick 90");
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.Equal(1, Profile.Singleton.zoneId);
-        Assert.Contains("EnterZone1*T*True", PlayerPrefs.GetString(Profile.Singleton.UDID + "tTutorial"));
+        Assert.Contains("EnterZone1*T*True", PlayerPrefs.GetString(Profile.Singleton.UDID + "tTutorial", ""));
         // A recorded chain does not start again.
         Profile.Singleton.unlockNewZone = true;
         Load("World");

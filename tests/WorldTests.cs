@@ -23,7 +23,7 @@ public class WorldTests : GameTest
     {
         Profile.Singleton.zoneMaxId = 2;
         Load("World");
-        Assert.Equal("World", PlayerPrefs.GetString(Profile.Singleton.UDID + "tSaveScene"));
+        Assert.Equal("World", PlayerPrefs.GetString(Profile.Singleton.UDID + "tSaveScene", ""));
         // Button i opens zone i + 1 and is labelled with its name.
         Assert.Contains("text: " + ZonePool.Singleton.zoneList[3].name, Shown());
         Click(2);

@@ -16,7 +16,7 @@ public static class Build
     // Array sizes the code indexes beyond the default.
     static readonly Dictionary<string, int> Counts = new Dictionary<string, int>
     {
-        { "WorldScene.mapButtonList", 9 },      // zones 1..9 (zone ids start at 1; progress reaches 9)
+        { "WorldScene.mapButtonList", 8 },      // zones 1..8 (zone ids start at 1; Profile.Zone caps at 8)
         { "ScreenPopup.resulutionBtns", 5 },    // Awake fills five entries (no button calls Resolution5)
     };
 
@@ -26,6 +26,8 @@ public static class Build
         "PartyScene.partyPlate",
         // Set by the code after the copy is made.
         "VItemPanel.itemController", "TutorialPointer.camSubject", "VUnit.combatBar",
+        // KJBar finds these itself on its bar graphics (Finish gives them their gradients).
+        "KJBar.mainGradient", "KJBar.backGradient",
     };
 
     public static GameObject Object(string name, Transform parent = null, params Type[] components)
@@ -60,6 +62,8 @@ public static class Build
         {
             // Each segment is a copy of this prefab and needs a Graphic.
             bar.segmentPrefab = bar.segmentPrefab ?? Prefab("Segment");
+            bar.mainBar.gameObject.AddComponent<KJUIGradient>();
+            bar.backBar.gameObject.AddComponent<KJUIGradient>();
         }
         foreach (KJUIProxy proxy in root.GetComponentsInChildren<KJUIProxy>(true))
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<bool> builds = new List<bool>();
         static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        internal static readonly List<UI.Graphic> dirtyGraphics = new List<UI.Graphic>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         static string pendingScene;
         static bool quitDone;
@@ -48,18 +47,13 @@ namespace UnityEngine
         public static void RegisterPrefab(string name, Func<GameObject> build) { prefabBuilders[name] = build; prefabs.Remove(name); }
 
         public static void PressKey(KeyCode key) { keysThisFrame.Add(key); }
-        public static void SetMouseButton(int button, bool down)
-        {
-            if (!down && mouse[button]) mouseUp[button] = true;
-            mouse[button] = down;
-        }
 
         public static List<Component> FindAll(Type t, bool includeInactive)
         {
             return live.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.Where(t.IsInstanceOfType)).ToList();
         }
 
-        // One frame: Start, Update, UI redraws, destroys, a pending scene load, then the one-frame input is cleared.
+        // One frame: Start, Update, destroys, a pending scene load, then the one-frame input is cleared.
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -71,8 +65,6 @@ namespace UnityEngine
                     if (!b.started) { b.started = true; Call(b, "Start"); }
                     if (Runs(b)) Call(b, "Update");
                 }
-            foreach (UI.Graphic g in dirtyGraphics.ToArray()) if (Object.Alive(g)) g.Rebuild();
-            dirtyGraphics.Clear();
             Object[] doomed = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (Object o in doomed) DestroyNow(o);
@@ -98,7 +90,6 @@ namespace UnityEngine
             builds.Clear();
             pendingAwake.Clear();
             destroyQueue.Clear();
-            dirtyGraphics.Clear();
             pendingScene = null;
             keysThisFrame.Clear();
             foreach (bool[] a in new[] { mouse, mouseUp }) Array.Clear(a, 0, 3);
@@ -121,7 +112,7 @@ namespace UnityEngine
         {
             int[] wh = { 640, 480, 800, 600, 1024, 576, 1024, 768, 1280, 720, 1366, 768, 1600, 900, 1920, 1080 };
             var list = new Resolution[wh.Length / 2];
-            for (int i = 0; i < list.Length; i++) list[i] = new Resolution { width = wh[i * 2], height = wh[i * 2 + 1], refreshRate = 60 };
+            for (int i = 0; i < list.Length; i++) list[i] = new Resolution { width = wh[i * 2], height = wh[i * 2 + 1] };
             return list;
         }
 

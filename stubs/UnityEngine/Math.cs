@@ -61,10 +61,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public Vector2 size { get { return new Vector2(width, height); } }
-        public float xMin { get { return Math.Min(x, x + width); } }
-        public float yMin { get { return Math.Min(y, y + height); } }
-        public float xMax { get { return Math.Max(x, x + width); } }
-        public float yMax { get { return Math.Max(y, y + height); } }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
     }
 

@@ -1,5 +1,5 @@
 // Stands in for Unity's UI API (UnityEngine.UI, Canvas, EventSystems); it is not the engine.
-// Nothing is drawn: graphics keep their state and rebuild their quad at the end of a frame.
+// Nothing is drawn: graphics keep their state.
 using System;
 using System.Linq;
 using UnityEngine.EventSystems;
@@ -7,12 +7,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-    public struct UIVertex
-    {
-        public Vector3 position;
-        public Color32 color;
-    }
 
     public sealed class Canvas : Behaviour
     {
@@ -49,21 +43,13 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] Material m_Material;
-        [NonSerialized] internal UIVertex[] mesh = new UIVertex[0];
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; SetVerticesDirty(); } }
-        public virtual Material material { get { return m_Material; } set { m_Material = value; SetVerticesDirty(); } }
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public virtual Material material { get { return m_Material; } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
 
-        public virtual void SetVerticesDirty() { if (!EngineHost.dirtyGraphics.Contains(this)) EngineHost.dirtyGraphics.Add(this); }
-
-        // Unity redraws a dirty graphic at the end of the frame; here its mesh is the rect's quad in its colour.
-        internal void Rebuild()
-        {
-            Rect r = rectTransform.rect;
-            mesh = new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax), new Vector2(r.xMax, r.yMin) }
-                .Select(p => new UIVertex { position = p, color = color }).ToArray();
-        }
+        // Unity redraws a dirty graphic at the end of the frame; nothing is drawn here.
+        public virtual void SetVerticesDirty() { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -71,7 +57,7 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         [SerializeField] Sprite m_Sprite;
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; SetVerticesDirty(); } }
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public void SetNativeSize()
         {
             if (!(m_Sprite is null)) rectTransform.m_Size = m_Sprite.rect.size;
@@ -84,7 +70,7 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment = TextAnchor.UpperLeft;
 
-        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; SetVerticesDirty(); } }
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 
         // Layout estimate: glyphs half the font size wide, lines fontSize high, wrapped at the rect's width.
         string[] Lines { get { return m_Text.Split('\n'); } }
