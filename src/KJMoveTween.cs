@@ -20,18 +20,10 @@ public class KJMoveTween : KJV3Tween
         base.OnProgress(progress);
         if (kjObject != null)
         {
-            if (modVector.x != 0f)
-            {
-                kjObject.x = currentVector.x;
-            }
-            if (modVector.y != 0f)
-            {
-                kjObject.y = currentVector.y;
-            }
-            if (modVector.z != 0f)
-            {
-                kjObject.z = currentVector.z;
-            }
+            Vector3 p = Moved(kjObject.Position);
+            kjObject.x = p.x;
+            kjObject.y = p.y;
+            kjObject.z = p.z;
             if (!kjObject.AutoProjection)
             {
                 kjObject.Project();
@@ -39,20 +31,24 @@ public class KJMoveTween : KJV3Tween
         }
         else if (gameObject != null)
         {
-            Vector3 p = gameObject.transform.localPosition;
-            if (modVector.x != 0f)
-            {
-                p.x = currentVector.x;
-            }
-            if (modVector.y != 0f)
-            {
-                p.y = currentVector.y;
-            }
-            if (modVector.z != 0f)
-            {
-                p.z = currentVector.z;
-            }
-            gameObject.transform.localPosition = p;
+            gameObject.transform.localPosition = Moved(gameObject.transform.localPosition);
         }
+    }
+
+    Vector3 Moved(Vector3 p)
+    {
+        if (modVector.x != 0f)
+        {
+            p.x = currentVector.x;
+        }
+        if (modVector.y != 0f)
+        {
+            p.y = currentVector.y;
+        }
+        if (modVector.z != 0f)
+        {
+            p.z = currentVector.z;
+        }
+        return p;
     }
 }
