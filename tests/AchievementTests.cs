@@ -27,7 +27,7 @@ public class AchievementTests : GameTest
 
     static string Saved()
     {
-        return PlayerPrefs.GetString(Profile.Singleton.UDID + "tAchievementManager", "");
+        return PlayerPrefs.GetString("SN1_tAchievementManager", "");
     }
 
     [Fact]
@@ -99,6 +99,9 @@ public class AchievementTests : GameTest
     [Fact]
     public void SavedStateReadsBackOnNextStart()
     {
+        // Played in slot 2 (the Map saves it there): achievements are one set for the whole game.
+        Profile.Singleton.UDID = "SN2_";
+        Load("Map");
         M.EventUseSpell(Spell("SP_STRIKE"));
         M.EventUseSpell(Spell("SP_STRIKE"));
         M.EventDamage(C.GetAchievementData("Impact").goalNumber);

@@ -85,6 +85,8 @@ public class PopupTests : GameTest
         try
         {
             EngineHost.Resolutions = screen.Where(r => r.width <= 1366).ToArray();
+            // Played in slot 3 (the Map saves it there): the display settings are one set for the whole game.
+            Profile.Singleton.UDID = "SN3_";
             OpenSettings();
             Run("call SettingsPopup.OnToogleResolution", "tick 2");
             ScreenPopup popup = Live<ScreenPopup>();

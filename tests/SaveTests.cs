@@ -153,30 +153,6 @@ public class SaveTests : GameTest
         AssertNoErrors();
     }
 
-    [Fact]
-    public void AchievementsAndDisplaySettingsChosenInSlot2AreReadOnTheNextStart()
-    {
-        Run("tick 30");
-        Load("Map");
-        Run("call MenuScene.OnSave", "tick 30", "call SaveLoadPlate[1].OnPick", "tick 120");
-        Assert.Equal("SN2_", Profile.Singleton.UDID);
-        AchievementManager.Singleton.EventUseSpell(new Ability(AbilityPool.Singleton.abilityDic["SP_STRIKE"]));
-        AchievementManager.Singleton.EventClearZone(2);
-        Run("key Escape", "tick 2", "call SettingsPopup.OnToogleResolution", "tick 2");
-        Run("call ScreenPopup.Resolution3", "call ScreenPopup.OnToogleResolution", "call ScreenPopup.OnToogleCameraShake", "tick 1");
-        Assert.Equal(1440, Screen.width);
-        Run("key Escape", "tick 2");
-        Load("Map");
-
-        Restart();
-        Run("tick 30");
-        Assert.Equal(new object[] { 1440, 810, false, false }, new object[] { Screen.width, Screen.height, Screen.fullScreen, AchievementManager.Singleton.enableShaking });
-        SonnyAchievementController achievements = AchievementManager.Singleton.sonnyAchievementController;
-        Assert.Equal(1, achievements.GetCurrentCount("StingLikeaBee"));
-        Assert.True(achievements.GetAchievementData("Landfall").isCompleted);
-        AssertNoErrors();
-    }
-
     static string[] Encodings(Profile p)
     {
         return new[] { p.unitManager.Encode(), ItemCollection.Encode(p.itemManager.Inventory), p.abilityManager.EncodeTree(),
