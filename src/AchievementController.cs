@@ -18,11 +18,11 @@ public class AchievementController
     /// </summary>
     private const string TOKEN = "*X*";
 
-    public AchievementController() { }
+    public AchievementController() { OnInitialize(); }
 
     /// <summary>
     /// Creates an empty pool. A derived class that declares its own OnInitialize without override
-    /// hides this one, so the pool must be created there.
+    /// hides this one, so it runs this one first and then its own.
     /// </summary>
     protected virtual void OnInitialize()
     {
@@ -169,12 +169,12 @@ public class AchievementController
                 achievementData.Callback(achievementData);
 
                 achievementData.isCompleted = true;
-                // A repeatable counter is marked completed and reset to zero. Because SendEvent
-                // skips completed achievements, it will not advance again unless isCompleted is
-                // cleared elsewhere.
+                // A repeatable counter is reset to zero and left incomplete, so SendEvent advances it
+                // again.
                 if (achievementData.canRepeat)
                 {
                     achievementData.currentProgress = 0;
+                    achievementData.isCompleted = false;
                 }
                 else
                 {
@@ -222,9 +222,7 @@ public class AchievementController
         if (isContainsKey(UID))
         {
             AchievementData achievementData = achievementPool.achievement[UID];
-            // This does not check isCompleted or isLock, so calling it again on a completed
-            // achievement fires the callback again.
-            if (achievementData.cantbeComplete == false && completeCondition == true)
+            if (achievementData.cantbeComplete == false && completeCondition == true && !achievementData.isCompleted && !achievementData.isLock)
             {
                 achievementData.isCompleted = true;
                 achievementData.Callback(achievementData);
@@ -393,9 +391,8 @@ public class AchievementController
         {
             Debug.Log("D1: " + decodeString);
             string[] _decodeArray = decodeString.Split(new string[] { TOKEN }, System.StringSplitOptions.None);
-            // Iterates over the pool size, not the array length, so a save string with fewer
-            // records than the pool throws IndexOutOfRangeException.
-            for (int i = 0; i < achievementPool.Count; i++)
+            // A save string may hold fewer records than the pool when achievements were added since.
+            for (int i = 0; i < achievementPool.Count && i < _decodeArray.Length; i++)
             {
                 if (_decodeArray[i].Length > 0)
                 {

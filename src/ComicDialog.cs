@@ -51,7 +51,7 @@ public class ComicDialog : ComicObject
     {
         if (!stringSeq.isDone)
         {
-            stringSeq.Step();
+            stringSeq.Step(characterPerUpdate);
             dialogueField.text = stringSeq.CurrentText;
         }
         else

@@ -178,13 +178,17 @@ public class KCTrack
         this.volumeTarget = volumeTarget;
         this.onChangeComplete = onChangeComplete;
 
-        // A zero duration sets the volume at once and cancels any ramp still running, which also
-        // drops a pending completion callback.
+        // A zero duration sets the volume at once, cancels any ramp still running and calls the
+        // completion callback at once.
         if (timeToChange == 0.0f)
         {
             Volume = volumeTarget;
             KJTime.Remove(RunVolumeChange);
             KJTime.Remove(EndVolumeChange);
+            if (onChangeComplete != null)
+            {
+                onChangeComplete();
+            }
         }
         else
         {

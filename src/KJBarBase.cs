@@ -26,7 +26,7 @@ else
 // Run is added on every smooth call; it is removed in End once the values converge.
 KJTime.Add(KJTime.TimeSpaceType.UI,Run);}
 else
-{currentValue=targetValue;flashValue=targetValue;SetBarSizeToProgress();}}virtual protected void FullFlashOn()
+{currentValue=targetValue;flashValue=targetValue;SetBarSizeToProgress();End();}}virtual protected void FullFlashOn()
 {}
 virtual protected void FullFlashOff()
 {}

@@ -201,6 +201,7 @@ public class KJCanary: MonoBehaviour {
         // Saved volumes default to 1 when nothing is stored.
         MasterMusicVolume = PlayerPrefs.GetFloat(tMusic, 1.0f);
         SoundEffectData.volume = PlayerPrefs.GetFloat(tSound, 1.0f);
+        _IsSoundEnabled = PlayerPrefs.GetInt(tSound + "On", 0) == 1;
 
         // Rendered tracks must exist before Mute and MasterMusicVolume resyncs touch them.
         RenderedTrack1 = new KCTrack(TrackType.Emerald, gameObject);

@@ -64,14 +64,14 @@ public class MenuScene : MonoBehaviour
 
 	private void OnTrain ()
 	{
-		// Entering training clears the losing streak, which hides the map's training badge.
-		Profile.Singleton.losingStreak = 0;
 		Profile.Singleton.hasLearntTraining = true;
-		Resources.UnloadUnusedAssets();
-		KJCanary.Singleton.StopBGMusic();
 		// Training needs a zone beyond the first; otherwise a locked popup is shown.
 		if (Profile.Singleton.zoneMaxId > 0)
 		{
+			// Entering training clears the losing streak, which hides the map's training badge.
+			Profile.Singleton.losingStreak = 0;
+			Resources.UnloadUnusedAssets();
+			KJCanary.Singleton.StopBGMusic();
 			Profile.Singleton.SetFightToTraining();
 			KJSingleton<KJCore>.Singleton.Transitioner.FadeToScene("Combat");
 		}

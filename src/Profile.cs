@@ -369,7 +369,7 @@ public class Profile {
             if ((fightId == fightMaxId) && (fightId < Zone.Length - 1)) {
                     fightId++;
                     fightMaxId++;
-            } else if (zoneId < KJSingleton<ZonePool>.Singleton.Length - 1) {
+            } else if ((fightId == fightMaxId) && (zoneId < KJSingleton<ZonePool>.Singleton.Length - 1)) {
                 zoneId++;
                 zoneMaxId++;
                 fightId = 0;

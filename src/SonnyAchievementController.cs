@@ -7,8 +7,8 @@ using System.Collections.Generic;
 public class SonnyAchievementController : AchievementController
 {
     /// <summary>
-    /// Calls the private OnInitialize below, which hides the base method, so the base "base init"
-    /// version never runs here.
+    /// Calls the private OnInitialize below, which hides the base method, after the base
+    /// constructor has run the base "base init" version.
     /// </summary>
     public SonnyAchievementController()
     {
@@ -398,9 +398,9 @@ public class SonnyAchievementController : AchievementController
         Debug.Log("MEET SALAMANDER");
         if(_enemyUD.unitType == UnitData.UnitType.Boss)
         {
-            return true;
+            return false;
         }
-        return false;
+        return true;
     }
 
     private bool Spellbreaker(string value)

@@ -208,7 +208,7 @@ public class UnitManager {
     /// The party is capped at 3: when 3 are active, one is removed before this unit is added.
     /// </summary>
     public void SetUnitActive (UnitProfile unitProfile) {
-        if (ActiveUnits.Count == 3) {
+        if (ActiveUnits.Count == 3 && !unitProfile.isActive) {
             RemoveActiveUnit();
         }
         unitProfile.isActive = true;

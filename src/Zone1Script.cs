@@ -122,8 +122,7 @@ public class Zone1Script : CoreScript
                         story.JoinParty(storyCharacter.IDS);
                         break;
                     case "LeaveParty":
-                        // Uses whatever character the previous step looked up, not this entry's
-                        // character_id.
+                        storyCharacter = GetCharacterData(conversationData.character_id);
                         story.LeaveParty(storyCharacter.IDS);
                         break;
                     case "EndCombat":

@@ -52,6 +52,16 @@ public class AchievementTests : GameTest
         // The toast hides after its time on screen.
         Run("tick 200");
         Assert.DoesNotContain("Sting Like a Bee", Shown());
+
+        // A repeatable counter starts over at its maximum.
+        AchievementController controller = new AchievementController();
+        int calls = 0;
+        controller.Add("Again", "Again", "", d => calls++, 2, true);
+        for (int i = 0; i < 4; i++)
+        {
+            controller.SendEvent("Again");
+        }
+        Assert.Equal(2, calls);
         AssertNoErrors();
     }
 
@@ -84,6 +94,13 @@ public class AchievementTests : GameTest
         M.EventUseSpell(Spell("SP_BASH"));
         M.EventCheck("TheArtofCombo", true);
         Assert.True(Done("TheArtofCombo"));
+        // Watch the World Burn: a spell on the War Lizard spoils it, one on an ally does not.
+        C.SendEvent("WatchtheWorldBurn", 0, "SALAMANDER");
+        M.EventCheck("WatchtheWorldBurn", true);
+        Assert.False(Done("WatchtheWorldBurn"));
+        C.SendEvent("WatchtheWorldBurn", 0, "S1");
+        M.EventCheck("WatchtheWorldBurn", true);
+        Assert.True(Done("WatchtheWorldBurn"));
         // Physiotherapy's failure (a spell outside the Physical tree) is mirrored into the profile.
         Assert.False(Profile.Singleton.CannotBeCompletePhysiotherapy);
         M.EventUseSpell(Spell("SF_FIREBALL"));
@@ -115,6 +132,14 @@ public class AchievementTests : GameTest
         Assert.True(Done("Impact"));
         Assert.Contains("FURY", C.GetAchievementData("RD").listCurrentProgress);
         Assert.Equal(encoded, C.Encode());
+
+        // A save from before the last achievement was added still reads back.
+        PlayerPrefs.SetString("SN1_tAchievementManager", encoded.Substring(0, encoded.LastIndexOf("*X*")));
+        PlayerPrefs.Save();
+        Restart();
+        Run("tick 30");
+        Assert.Equal(2, C.GetCurrentCount("StingLikeaBee"));
+        AssertNoErrors();
     }
 
     [Fact]

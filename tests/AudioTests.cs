@@ -48,6 +48,9 @@ public class AudioTests : GameTest
         Run("tick 120");
         Assert.False(tune.isPlaying);
         Assert.Equal(1f, song.volume);
+        // With no fade out time the old track stops at once.
+        KJCanary.PlayRenderedMusic("Overworld2", 0f);
+        Assert.False(song.isPlaying);
         AssertNoErrors();
     }
 

@@ -126,6 +126,12 @@ public class FrameworkTests : GameTest
         bar.SetValue(0.5f, true);
         Run("tick 6");
         Assert.True(gradient.enabled);
+
+        // Without smoothing the bar takes its value at once and calls back then.
+        bar.isSmooth = false;
+        done = false;
+        bar.SetValue(0.4f, () => done = true);
+        Assert.True(done);
         AssertNoErrors();
     }
 

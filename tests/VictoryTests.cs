@@ -87,6 +87,14 @@ public class VictoryTests : GameTest
         Assert.InRange(P.Gold - gold, Gold(level, true), Gold(level, true) + Formula.GoldValue(level) / 6);
         Assert.Equal(1, P.zoneMaxId);
         Assert.Equal(2, P.fightMaxId);
+
+        // So does winning again an earlier fight of the furthest zone.
+        EndFight(1, 2, true);
+        P.globalManager.isTraining = false;
+        P.fightId = 0;
+        Load("Victory");
+        Assert.Equal(1, P.zoneMaxId);
+        Assert.Equal(2, P.fightMaxId);
     }
 
     [Fact]
