@@ -27,9 +27,9 @@ public class AcheivementScene : MonoBehaviour {
 		while(enumerator.MoveNext()) {
 			// Integer division gives the column. For example, i = 7 gives column 1 at x = -400 +
 			// 275 = -125 and row 2 at y = 150 - 200 = -50.
-			int multiple = (int)(i / MAX_PER_COLUMN);
+			int multiple = i / MAX_PER_COLUMN;
 			
-			Achievement go = GameObject.Instantiate(prefab) as Achievement;
+			Achievement go = GameObject.Instantiate(prefab);
 			go.Deploy(enumerator.Current.Value);
 			go.transform.SetParent(holder,false);
 

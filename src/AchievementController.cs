@@ -133,13 +133,13 @@ public class AchievementController
                             UpdateProgress(achievementData, (int)progress);
                             break;
                         case KJAchieve.AchievementType.Hit:
-                            UpdateHitProgress(achievementData, (float)progress);
+                            UpdateHitProgress(achievementData, progress);
                             break;
                         case KJAchieve.AchievementType.Condition:
-                            UpdateConditionProgress(achievementData, (string)value);
+                            UpdateConditionProgress(achievementData, value);
                             break;
                         case KJAchieve.AchievementType.List:
-                            UpdateListProgress(achievementData,(string)value);
+                            UpdateListProgress(achievementData,value);
                             break;
                     }
                 }

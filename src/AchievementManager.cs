@@ -62,12 +62,12 @@ public class AchievementManager : KJSingleton<AchievementManager>
     {
         EventQuest("PatientZero", value);
         EventQuest("Landfall", value);
-        EventQuest("Mutation",(value));
-        EventQuest("IntotheFire", (value));
-        EventQuest("TheHiddenForest", (value));
-        EventQuest("AngelofLight", (value));
-        EventQuest("TheGhostBaron", (value));
-        EventQuest("TheHornestsNest", (value));
+        EventQuest("Mutation",value);
+        EventQuest("IntotheFire", value);
+        EventQuest("TheHiddenForest", value);
+        EventQuest("AngelofLight", value);
+        EventQuest("TheGhostBaron", value);
+        EventQuest("TheHornestsNest", value);
     }
 
     public void Reset()

@@ -36,7 +36,7 @@ public class KJAppStart : MonoBehaviour {
             KJDebug.Initialize();
             // Transitioner
             GameObject transitionGO = transitionerPrefab != null ? transitionerPrefab.gameObject : Resources.Load("KJTransitioner") as GameObject;
-            KJCore.Singleton.Transitioner = (Instantiate(transitionGO) as GameObject).GetComponent<KJTransitioner>();
+            KJCore.Singleton.Transitioner = Instantiate(transitionGO).GetComponent<KJTransitioner>();
         }
 
         SetParticleParent();

@@ -253,7 +253,7 @@ public class KJCanary: MonoBehaviour {
 
     public static AudioSource PlaySoundEffect(string soundEffect, bool randomPitch = false)
     {
-        return Singleton._PlaySoundEffect(soundEffect, (Vector2)Camera.main.transform.position, randomPitch);
+        return Singleton._PlaySoundEffect(soundEffect, Camera.main.transform.position, randomPitch);
     }
 
     public static AudioSource PlaySoundEffect(string soundEffect, Vector2 position, bool randomPitch = false)

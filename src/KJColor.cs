@@ -17,7 +17,7 @@ public class KJColor {
         byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
 
         // Alpha is always opaque.
-        Color32 color = new Color32((byte)r, (byte)g, (byte)b, 255);
+        Color32 color = new Color32(r, g, b, 255);
         return color;
     }
 }

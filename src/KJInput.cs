@@ -145,12 +145,12 @@ public class KJInput: KJSingleton<KJInput>
         // screen gives 2.
         savedCanvasRatio = referenceResolution;
         //Screen.width as screenRatio.x
-        screenRatio.x = referenceResolution.x / (float)Screen.width;
+        screenRatio.x = referenceResolution.x / Screen.width;
         //Screen.height as screenRatio.y
-        screenRatio.y = referenceResolution.y / (float)Screen.height;
+        screenRatio.y = referenceResolution.y / Screen.height;
 
         // A zero screen size would make these ratios infinite.
-        return new Vector2(referenceResolution.x / (float)Screen.width, referenceResolution.y / (float)Screen.height);
+        return new Vector2(referenceResolution.x / Screen.width, referenceResolution.y / Screen.height);
     }
 
     public static Vector2 GetActualTouchPosition(Vector2 point, CanvasScaler canvasScaler)

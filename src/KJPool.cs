@@ -78,7 +78,7 @@ public class KJPool : KJSingleton<KJPool>
 
     public static GameObject Create(GameObject prefab, Transform parent)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = Object.Instantiate(prefab);
         go.transform.SetParent(parent, false);
         go.SetActive(false);
         return go;

@@ -108,7 +108,7 @@ public class MapScene : MonoBehaviour
 		{
 			// Progress is the fraction of fights reached, e.g. fightMaxId 3 of 6 fights gives 0.5;
 			// an empty fightList would divide by zero.
-			this.zoneBar.SetValue((float)Profile.Singleton.fightMaxId / (float)Profile.Singleton.Zone.fightList.Count, false);
+			this.zoneBar.SetValue((float)Profile.Singleton.fightMaxId / Profile.Singleton.Zone.fightList.Count, false);
 		}
 		this.storyTag.gameObject.SetActive(false);
 		this.storyPlate.gameObject.SetActive(false);
@@ -132,13 +132,13 @@ public class MapScene : MonoBehaviour
 		this.storyPlate.color = new Color(0f, 0f, 0f, 0f);
 		this.storyTag.text = tag;
 		// The fade-in starts after a 2 second delay.
-		KJTime.Add(new KJ.VoidDelegate(this.StartTagProcess), 2f, 1);
+		KJTime.Add(this.StartTagProcess, 2f, 1);
 	}
 
 	private void StartTagProcess()
 	{
 		this.isNotShowingTag = false;
-		KJTime.Add(new KJ.VoidDelegate(this.RunStoryTag), 0f, 0);
+		KJTime.Add(this.RunStoryTag, 0f, 0);
 	}
 
 	private void RunStoryTag()
@@ -152,7 +152,7 @@ public class MapScene : MonoBehaviour
 		{
 			// Removal is the only way this per-frame callback stops; alpha is never reset, so a
 			// second tag would show at once.
-			KJTime.Remove(new KJ.VoidDelegate(RunStoryTag));
+			KJTime.Remove(RunStoryTag);
 		}
 	}
 

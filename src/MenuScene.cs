@@ -48,7 +48,7 @@ public class MenuScene : MonoBehaviour
 		{
 			// The explanation popup appears only until training has been entered once.
 			StandardPopup.Deploy("TRAINING", "Training can help if you're having difficulty with a battle, or just want more loot and power, by letting you fight weaker enemies."
-				, "BACK", new KJ.VoidDelegate(KJPopUp.Back), "TRAIN", OnFirstTrain, StandardPopup.ButtonColor.Red, StandardPopup.ButtonColor.Green);
+				, "BACK", KJPopUp.Back, "TRAIN", OnFirstTrain, StandardPopup.ButtonColor.Red, StandardPopup.ButtonColor.Green);
 		}
 		else
 		{

@@ -26,7 +26,7 @@ public class PartyScene : MonoBehaviour
 		this.partyPlateList = new List<PartyPlate>();
 		// Centers the stack: 3 units give offset (2 × -110 × -0.5) = 110, so plates sit at y 110,
 		// 0 and -110.
-		float offset = (float)(Profile.Singleton.unitManager.UnlockedUnits.Count - 1) * this.plateGap * -0.5f;
+		float offset = (Profile.Singleton.unitManager.UnlockedUnits.Count - 1) * this.plateGap * -0.5f;
 		for (int i = 0; i < Profile.Singleton.unitManager.UnlockedUnits.Count; i++)
 		{
 			this.DeployPartyPlate(Profile.Singleton.unitManager.UnlockedUnits[i], i, offset);
@@ -50,7 +50,7 @@ public class PartyScene : MonoBehaviour
 		PartyPlate component = UnityEngine.Object.Instantiate<GameObject>(this.partyPlatePrefab).GetComponent<PartyPlate>();
 		component.Deploy(unitProfile, false);
 		// Any plate's change refreshes all plates, so shared state stays consistent across them.
-		component.refreshDelegate = new KJ.VoidDelegate(this.RefreshPlates);
+		component.refreshDelegate = this.RefreshPlates;
 		component.transform.parent = this.canvas.transform;
 		// Scale is reset after reparenting so the canvas scale does not shrink or grow the plate.
 		component.transform.localScale = Vector3.one;

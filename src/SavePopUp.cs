@@ -57,20 +57,20 @@ public class SavePopUp : KJPopUpContent
     {
         plate.gameObject.SetActive(true);
         // Starts as slot one's save. The switches below replace it for indexes 0 to 2.
-        PELVODEX.VoidDelegate d = new PELVODEX.VoidDelegate(Save1);
+        PELVODEX.VoidDelegate d = Save1;
 
         if (mode == Mode.Save)
         {
             switch (saveLoadIndex)
             {
                 case 0:
-                    d = new PELVODEX.VoidDelegate(Save1);
+                    d = Save1;
                     break;
                 case 1:
-                    d = new PELVODEX.VoidDelegate(Save2);
+                    d = Save2;
                     break;
                 case 2:
-                    d = new PELVODEX.VoidDelegate(Save3);
+                    d = Save3;
                     break;
 
             }
@@ -80,13 +80,13 @@ public class SavePopUp : KJPopUpContent
             switch (saveLoadIndex)
             {
                 case 0:
-                    d = new PELVODEX.VoidDelegate(Load1);
+                    d = Load1;
                     break;
                 case 1:
-                    d = new PELVODEX.VoidDelegate(Load2);
+                    d = Load2;
                     break;
                 case 2:
-                    d = new PELVODEX.VoidDelegate(Load3);
+                    d = Load3;
                     break;
 
             }

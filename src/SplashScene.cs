@@ -50,7 +50,7 @@ public class SplashScene : KJObject
 
 		version.text = "Version 1.6.8";
 		// Taps are ignored for the first 0.2 seconds.
-		KJTime.Add (new KJ.VoidDelegate (this.SetReady), 0.2f, 1);
+		KJTime.Add (this.SetReady, 0.2f, 1);
 
 		this.StartEmitter ();
 
@@ -123,11 +123,11 @@ public class SplashScene : KJObject
 		{
 			KJCanary.PlaySoundEffect ("startgameclick", false);
 			this.bgImage.color = this.splashColor;
-			KJTime.Add (new KJ.VoidDelegate (this.SecondSplash), 0.1f, 1);
+			KJTime.Add (this.SecondSplash, 0.1f, 1);
 			// Delay 0 with count 0 runs the darkening every frame; each frame moves 12.5% toward
 			// black.
-			KJTime.Add (new KJ.VoidDelegate (this.RunSplashDown), 0f, 0);
-			KJTime.Add (new KJ.VoidDelegate (this.GoToNextScene), 0.65f, 1);
+			KJTime.Add (this.RunSplashDown, 0f, 0);
+			KJTime.Add (this.GoToNextScene, 0.65f, 1);
 			// Cleared so repeated taps cannot schedule the transition twice.
 			this.readyToPress = false;
 		}

@@ -9,7 +9,7 @@ public class StoryScene: MonoBehaviour
 	private void Start ()
 	{
 		// Deployment waits 0.2 seconds after the scene starts.
-		KJTime.Add (new KJ.VoidDelegate (DeployStory), 0.2f, 1);
+		KJTime.Add (DeployStory, 0.2f, 1);
 	}
 
 	private void DeployStory ()
@@ -19,7 +19,7 @@ public class StoryScene: MonoBehaviour
 		KJ.VoidDelegate dl = Profile.Singleton.globalManager.onStoryDone;
 		if (dl == null)
 		{
-			dl = new KJ.VoidDelegate (this.GoToMap);
+			dl = this.GoToMap;
 		}
 		StoryPopup.Deploy (Profile.Singleton.globalManager.storyScript, dl);
 	}

@@ -122,7 +122,7 @@ public class VItemPanel : KJUIObject, IPointerClickHandler
             if (Application.loadedLevelName == "Shop")
             {
             }
-            else if (Application.loadedLevelName.ToString() == "Inventory")
+            else if (Application.loadedLevelName == "Inventory")
             {
                 UnequipItem();
             }

@@ -150,12 +150,12 @@ public class VItemStore : KJUIObject, IPointerClickHandler
             {
                 // In the Shop the sell button sells at once, while in the Inventory it first asks
                 // for confirmation through ConfirmSell.
-                ItemPopup.Deploy(item, "Sell for $" + Price + string.Empty, SellItem, "Equip", EquipItem, true, false, false, null, this.ShopScene, null);
+                ItemPopup.Deploy(item, "Sell for $" + Price, SellItem, "Equip", EquipItem, true, false, false, null, this.ShopScene, null);
             }
-            else if (Application.loadedLevelName.ToString() == "Inventory")
+            else if (Application.loadedLevelName == "Inventory")
             {
                 Debug.Log("Show Show");
-                ItemPopup.Deploy(item, "Sell for $" + Price + string.Empty, ConfirmSell, "Equip", EquipItem, true, true, true, this.ItemScene, null, null);
+                ItemPopup.Deploy(item, "Sell for $" + Price, ConfirmSell, "Equip", EquipItem, true, true, true, this.ItemScene, null, null);
             }
         }
     }
@@ -190,7 +190,7 @@ public class VItemStore : KJUIObject, IPointerClickHandler
         {
             this.ShopScene.CalibrateGold();
         }
-        if (Application.loadedLevelName.ToString() == "Inventory")
+        if (Application.loadedLevelName == "Inventory")
         {
             this.ItemScene.CalibrateGold();
         }
@@ -319,7 +319,7 @@ public class VItemStore : KJUIObject, IPointerClickHandler
             {
                 ConfirmSell();
             }
-            else if (Application.loadedLevelName.ToString() == "Inventory")
+            else if (Application.loadedLevelName == "Inventory")
             {
                 EquipItem();
             }

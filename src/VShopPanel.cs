@@ -112,7 +112,7 @@ public class VShopPanel : KJUIObject, IPointerClickHandler
 
     public void OnTap()
     {
-        itemPopup = ItemPopup.Deploy(item, "Buy for $" + this.price + string.Empty, BuyItem, string.Empty, null, true, false, true, null, this.ShopScene, null);
+        itemPopup = ItemPopup.Deploy(item, "Buy for $" + this.price, BuyItem, string.Empty, null, true, false, true, null, this.ShopScene, null);
         itemPopup.SetPrice(price);
     }
 

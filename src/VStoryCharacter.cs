@@ -199,21 +199,21 @@ public class VStoryCharacter : KJObject {
 
 	void OnColorTween(float progress)
 	{
-		actualColorFactor = colorTweenStart + (float)progress * colorTweenFactor;
+		actualColorFactor = colorTweenStart + progress * colorTweenFactor;
 		// Factor 0 gives a top of 0.8 and a black bottom; factor 1 gives white at both ends.
 		float top = 0.8f + 0.2f * actualColorFactor;
 		float bottom = 1 * actualColorFactor;
 
-		gradient.topColor = (Color32)new Color(top, top, top, 1);
-		gradient.bottomColor = (Color32)new Color(bottom, bottom, bottom, 1);
+		gradient.topColor = new Color(top, top, top, 1);
+		gradient.bottomColor = new Color(bottom, bottom, bottom, 1);
 
 		image.SetVerticesDirty();
 	}
 
 	protected override void SetColor ()
 	{
-		gradient.topColor = (Color32)_Color;
-		gradient.bottomColor = (Color32)_Color;
+		gradient.topColor = _Color;
+		gradient.bottomColor = _Color;
 		image.SetVerticesDirty();
 	}
 }

@@ -51,7 +51,7 @@ public class VUnit : KJCameraSubject
 		shakeTM = new KJTweenManager();
 		moveTM = new KJTweenManager();		
 	
-		this.combatBar = (Instantiate(this.combatBarPrefab) as GameObject).GetComponent<VCombatBar>();
+		this.combatBar = Instantiate(this.combatBarPrefab).GetComponent<VCombatBar>();
 		this.combatBar.transform.parent = CombatController.Singleton.combatScene.uiParent;
 		this.combatBar.transform.localScale = Vector3.one;
 		this.combatBar.vUnit = this;
@@ -526,7 +526,7 @@ public class VUnit : KJCameraSubject
 	{ 
 		get
 		{
-			Vector2 v = (Vector2)Position;
+			Vector2 v = Position;
 			v.x *= 0.5f;
 			v.y *= 0.65f;
 			return v;

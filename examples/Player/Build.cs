@@ -125,7 +125,7 @@ public static class Build
         {
             // Unity never leaves a serialized array or list null.
             int count = IsPart(element) && !skip ? (Counts.ContainsKey(key) ? Counts[key] : DefaultCount) : 0;
-            IList list = type.IsArray ? (IList)Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+            IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
             for (int i = 0; i < count; i++)
             {
                 object part = Part(element, f.Name + " " + i, owner.transform, depth);

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         // A registered prefab, else a text asset.
-        public static Object Load(string path) { return (Object)EngineHost.LoadPrefab(path) ?? Asset(path, typeof(TextAsset)); }
+        public static Object Load(string path) { return EngineHost.LoadPrefab(path) ?? Asset(path, typeof(TextAsset)); }
         public static T Load<T>(string path) where T : Object { return (T)Asset(path, typeof(T)); }
 
         static Object Asset(string path, Type type)
