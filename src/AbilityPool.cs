@@ -13,32 +13,30 @@ public class AbilityPool : KJSingleton<AbilityPool>
 
         // Each constructor registers its abilities into this pool through Initialize, so only the
         // side effect matters. The pool lists must exist before these run.
-        CoreAbilitySet _core = new Physical_AbilitySet();
-        _core = new Fire_AbilitySet();
-        _core = new Frost_AbilitySet();
-        _core = new Nature_AbilitySet();
-        _core = new Lighting_AbilitySet();
-        _core = new Shadow_AbilitySet();
-        _core = new Ally_AbilitySet();
-        _core = new General_Enemy_AbilitySet();
+        new Physical_AbilitySet();
+        new Fire_AbilitySet();
+        new Frost_AbilitySet();
+        new Nature_AbilitySet();
+        new Lighting_AbilitySet();
+        new Shadow_AbilitySet();
+        new Ally_AbilitySet();
+        new General_Enemy_AbilitySet();
 
-        _core = new Enemy_Ability_ZPCI();
+        new Enemy_Ability_ZPCI();
 
-        _core = new Enemy_Ability_Zone2();
-        _core = new Enemy_Ability_Zone3();
-        _core = new Enemy_Ability_Zone4();
-        _core = new Enemy_Ability_Zone5();
-        _core = new Enemy_Ability_Zone6();
-        _core = new Enemy_Ability_Zone7();
-        _core = new Enemy_Ability_Zone9();
+        new Enemy_Ability_Zone2();
+        new Enemy_Ability_Zone3();
+        new Enemy_Ability_Zone4();
+        new Enemy_Ability_Zone5();
+        new Enemy_Ability_Zone6();
+        new Enemy_Ability_Zone7();
+        new Enemy_Ability_Zone9();
 
     }
 
     private AbilityMechanic CreateMechanic()
     {
-        AbilityMechanic mechanic = new AbilityMechanic();
-
-        return mechanic;
+        return new AbilityMechanic();
 
     }
 

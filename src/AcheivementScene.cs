@@ -21,24 +21,22 @@ public class AcheivementScene : MonoBehaviour {
 		achievementList = new List<Achievement> ();
 
 		// Layout order follows the dictionary's enumeration order.
-		Dictionary<string,AchievementData>.Enumerator enumerator = KJSingleton<AchievementManager>.Singleton.sonnyAchievementController.Pool.achievement.GetEnumerator ();
-		
 		int i = 0;
-		while(enumerator.MoveNext()) {
+		foreach(AchievementData data in KJSingleton<AchievementManager>.Singleton.sonnyAchievementController.Pool.achievement.Values) {
 			// Integer division gives the column. For example, i = 7 gives column 1 at x = -400 +
 			// 275 = -125 and row 2 at y = 150 - 200 = -50.
 			int multiple = i / MAX_PER_COLUMN;
 			
-			Achievement go = GameObject.Instantiate(prefab);
-			go.Deploy(enumerator.Current.Value);
-			go.transform.SetParent(holder,false);
+			Achievement achievement = GameObject.Instantiate(prefab);
+			achievement.Deploy(data);
+			achievement.transform.SetParent(holder,false);
 
-			go.transform.localPosition = new Vector2(OFFSET_X+ (multiple* GAP_X),OFFSET_Y + (i%MAX_PER_COLUMN)*GAP_Y);
-			achievementList.Add(go);
+			achievement.transform.localPosition = new Vector2(OFFSET_X+ (multiple* GAP_X),OFFSET_Y + (i%MAX_PER_COLUMN)*GAP_Y);
+			achievementList.Add(achievement);
 
 			i++;
 
-			if(enumerator.Current.Value.isCompleted)
+			if(data.isCompleted)
 				Debug.Log(" found Complte");
 
 		}

@@ -340,10 +340,9 @@ public class KJCanary: MonoBehaviour {
 
     public void PlayBGMusic(string ambientName)
     {
-        string musicName = ambientName;
-        if (Singleton.clipDictionary.ContainsKey(musicName))
+        if (Singleton.clipDictionary.ContainsKey(ambientName))
         {
-            Singleton.BGAmbientTrack.SetAndPlayClip(Singleton.clipDictionary[musicName], true, 0.0f);
+            Singleton.BGAmbientTrack.SetAndPlayClip(Singleton.clipDictionary[ambientName], true, 0.0f);
             // Brought up from the mute, to the level ChangeMusicVolume gives the ambient track.
             Singleton.BGAmbientTrack.SetVolumeTarget(MasterMusicVolume, 0.0f);
         }

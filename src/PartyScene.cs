@@ -35,13 +35,9 @@ public class PartyScene : MonoBehaviour
 
 	private void RefreshPlates()
 	{
-		using (List<PartyPlate>.Enumerator enumerator = this.partyPlateList.GetEnumerator())
+		foreach (PartyPlate plate in this.partyPlateList)
 		{
-			while (enumerator.MoveNext())
-			{
-				PartyPlate current = enumerator.Current;
-				current.Refresh();
-			}
+			plate.Refresh();
 		}
 	}
 

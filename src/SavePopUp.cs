@@ -34,9 +34,7 @@ public class SavePopUp : KJPopUpContent
 
     public static SavePopUp Deploy(Mode _mode)
     {
-        SavePopUp h;
-
-        h = KJPopUp.GetNew<SavePopUp>("SavePopUp");
+        SavePopUp h = KJPopUp.GetNew<SavePopUp>("SavePopUp");
         // The header shows the enum name, so it reads "Save" or "Load".
         h.header.text = _mode.ToString();
         h.SetPlateToEvo(h.plate1, 0, _mode);
