@@ -41,7 +41,7 @@ public class KJButtonCore : MonoBehaviour, IPointerClickHandler, IPointerDownHan
             {
                 isPopUp = t.GetComponent<KJPopUpContent>() != null;
             }
-            return enabled && !isLocked && KJInput.IsUnlockedLockedFor(gameObject, isPopUp);
+            return enabled && !isLocked && KJInput.IsUnlockedFor(gameObject, isPopUp);
         }
     }
 

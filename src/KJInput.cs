@@ -116,7 +116,7 @@ public class KJInput: KJSingleton<KJInput>
     /// <summary>
     /// Returns true when input for the target is allowed under the current lock mode.
     /// </summary>
-    public static bool IsUnlockedLockedFor(GameObject targetObject, bool isPopUp = false)
+    public static bool IsUnlockedFor(GameObject targetObject, bool isPopUp = false)
     {
         if ( Singleton.lockMode == LockMode.None )
         {

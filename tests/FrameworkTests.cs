@@ -44,7 +44,7 @@ public class FrameworkTests : GameTest
         Assert.False(Clicks(world));
         KJInput.LockForSingle(item.gameObject);
         Assert.False(Clicks(world));
-        Assert.True(KJInput.IsUnlockedLockedFor(item.gameObject));
+        Assert.True(KJInput.IsUnlockedFor(item.gameObject));
         KJInput.Unlock();
 
         // A popup locks input to popups; a second one hides it, Back shows it again, Close unlocks.

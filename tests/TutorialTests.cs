@@ -31,8 +31,8 @@ public class TutorialTests : GameTest
         Assert.Equal(zone1.transform.position, Field<GameObject>(pointer, "pointerHolder").transform.position);
         // The step has no tooltip: its plate is hidden.
         Assert.False(Field<GameObject>(pointer, "tutorialPlateObject").activeSelf);
-        Assert.False(KJInput.IsUnlockedLockedFor(ZoneButtons[1].gameObject));
-        Assert.True(KJInput.IsUnlockedLockedFor(zone1));
+        Assert.False(KJInput.IsUnlockedFor(ZoneButtons[1].gameObject));
+        Assert.True(KJInput.IsUnlockedFor(zone1));
 
         // Another button does nothing; the pointed one enters its zone and ends the chain.
         Run(Click(ZoneButtons[1].gameObject), "tick 5");
@@ -83,16 +83,16 @@ public class TutorialTests : GameTest
         Assert.True(pointer.gameObject.activeSelf);
         Assert.Contains("text: Click to target self.", Shown());
         Assert.Equal(150, plate.localPosition.y);
-        Assert.True(KJInput.IsUnlockedLockedFor(self));
-        Assert.False(KJInput.IsUnlockedLockedFor(heal));
+        Assert.True(KJInput.IsUnlockedFor(self));
+        Assert.False(KJInput.IsUnlockedFor(heal));
 
         Run(Click(heal), "tick 5");
-        Assert.True(KJInput.IsUnlockedLockedFor(self));
+        Assert.True(KJInput.IsUnlockedFor(self));
         Run(Click(self), "tick 40");
         Assert.Contains("text: Click on this ability to use it.", Shown());
         Assert.Equal(-150, plate.localPosition.y);
         Assert.Equal(-1, Field<Image>(pointer, "tutorialPlate").rectTransform.localScale.y);
-        Assert.True(KJInput.IsUnlockedLockedFor(heal));
+        Assert.True(KJInput.IsUnlockedFor(heal));
 
         // The end records the chain and keeps input locked until its story has been read.
         Run(Click(heal), "tick 5");
