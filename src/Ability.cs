@@ -95,8 +95,8 @@ public class Ability
             if (target.vUnit != null) target.vUnit.Miss(element);
             return 0;
         }
-        ElementData defense = target.elementDict[element];
-        if (defense.defense >= 100)
+        ElementData targetElement = target.elementDict[element];
+        if (targetElement.defense >= 100)
         {
             if (target.vUnit != null) target.vUnit.ShowResist(element);
             return 0;
@@ -104,7 +104,7 @@ public class Ability
 
         float attack = caster.Power.Final;
         float damage = power * attack * attack / (attack + target.Defense.Final);
-        damage *= (1 + caster.elementDict[element].power / 100) * (1 - defense.defense / 100) * Random.Range(0.9f, 1.1f);
+        damage *= (1 + caster.elementDict[element].power / 100) * (1 - targetElement.defense / 100) * Random.Range(0.9f, 1.1f);
         bool critical = Random.Range(0f, 100f) < critChance;
         if (critical)
         {

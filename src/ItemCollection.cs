@@ -66,11 +66,11 @@ public class ItemCollection {
 
         if(!decodeString.Contains("*NULL*"))
         {
-            string[] newString = decodeString.Split(new string[] {"#IC#"}, StringSplitOptions.None);
+            string[] itemStrings = decodeString.Split(new string[] {"#IC#"}, StringSplitOptions.None);
 
-            foreach (string firstString in newString)
+            foreach (string itemString in itemStrings)
             {
-                itemCollection.Add(Item.Decode(firstString));
+                itemCollection.Add(Item.Decode(itemString));
             }
         }
         Debug.Log("collection count = " + itemCollection.Length + "   " + decodeString);
@@ -153,12 +153,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.Power;
+                total += item.Power;
             }
-            return newFloat;
+            return total;
         }
     }
 
@@ -166,12 +166,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.Defense;
+                total += item.Defense;
             }
-            return newFloat;
+            return total;
         }
     }
 
@@ -179,12 +179,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.Speed;
+                total += item.Speed;
             }
-            return newFloat;
+            return total;
         }
     }
 
@@ -192,12 +192,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.Vitality;
+                total += item.Vitality;
             }
-            return newFloat;
+            return total;
         }
     }
 
@@ -205,12 +205,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.HitFlat;
+                total += item.HitFlat;
             }
-            return newFloat;
+            return total;
         }
     }
 
@@ -218,12 +218,12 @@ public class ItemCollection {
     {
         get
         {
-            float newFloat = 0;
+            float total = 0;
             foreach (var item in itemList)
             {
-                newFloat += item.CritFlat;
+                total += item.CritFlat;
             }
-            return newFloat;
+            return total;
         }
     }
 

@@ -176,19 +176,19 @@ public class ItemPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// itemItem is the slot index. The slot is set to NullItem before the item goes to the
-    /// inventory, so the item is never in both places.
+    /// The slot is set to NullItem before the item goes to the inventory, so the item is never in
+    /// both places.
     /// </summary>
-    public void UnequipItem(Item item, int itemItem)
+    public void UnequipItem(Item item, int slotIndex)
     {
         int index = itemController.index;
         Debug.Log("UnEquip from " + index);
         ItemCollection equipment = Profile.Singleton.UnitByIndex(index).equipment;
-        SetFrame(itemPanelList[itemItem], Item.NullItem);
-        SetStar(itemPanelList[itemItem], Item.NullItem);
-        equipment[itemItem] = Item.NullItem;
-        itemPanelList[itemItem].item = Item.NullItem;
-        itemPanelList[itemItem].buttonCore.isLocked = true;
+        SetFrame(itemPanelList[slotIndex], Item.NullItem);
+        SetStar(itemPanelList[slotIndex], Item.NullItem);
+        equipment[slotIndex] = Item.NullItem;
+        itemPanelList[slotIndex].item = Item.NullItem;
+        itemPanelList[slotIndex].buttonCore.isLocked = true;
         Profile.Inventory.Add(item);
         itemController.CalibrateProfile();
 
@@ -198,10 +198,10 @@ public class ItemPanel : MonoBehaviour {
     /// Routes a move between characters through the inventory: the item is appended to the
     /// inventory, so its index there is Length - 1, then equipped from that index.
     /// </summary>
-    public void EquipToAnother(Item item, int itemItem,
+    public void EquipToAnother(Item item, int slotIndex,
         UnitProfile itemOwner)
     {
-        itemOwner.equipment[itemItem] = Item.NullItem;
+        itemOwner.equipment[slotIndex] = Item.NullItem;
         Profile.Inventory.Add(item);
         EquipItem(item, Profile.Inventory.Length -1);
     }

@@ -252,12 +252,12 @@ public class Profile {
     /// counts toward nothing. Example: "T2#ABG#T1#ABG#T3" becomes T1,T2,T3.
     /// </summary>
     public void DecodeSkillTree(string decodeString) {
-        string[] sttsplit = decodeString.Split(new string[] {"#ABG#"}, StringSplitOptions.None);
+        string[] treeIDs = decodeString.Split(new string[] {"#ABG#"}, StringSplitOptions.None);
         _skillTrees.Clear();
         int count = 3; // max skilltree number
-        foreach (string tString in sttsplit) {
-            if (!HaveLearn(tString) && count > 0) {
-                _skillTrees.Add(tString);
+        foreach (string treeID in treeIDs) {
+            if (!HaveLearn(treeID) && count > 0) {
+                _skillTrees.Add(treeID);
                 count--;
             }
         }
@@ -277,8 +277,8 @@ public class Profile {
     }
 
     public bool HaveLearn (string treeID) {
-        foreach (string treID in SkillTree) {
-            if (treeID == treID) {
+        foreach (string learntTreeID in SkillTree) {
+            if (treeID == learntTreeID) {
                 return true;
             }
         }
@@ -434,10 +434,10 @@ public class Profile {
         finalData.hit += equipmentBonus.HitFlat;
         finalData.crit += equipmentBonus.CritFlat;
         finalData.itemMechanics = equipmentBonus.Mechanics;
-        Dictionary<Sonny.Element, ElementData> tList = equipmentBonus.ElementDict;
-        foreach (KeyValuePair<Sonny.Element, ElementData> item in tList) {
-            finalData.elementDict[item.Key].power = item.Value.power;
-            finalData.elementDict[item.Key].defense = item.Value.defense;
+        Dictionary<Sonny.Element, ElementData> equipmentElements = equipmentBonus.ElementDict;
+        foreach (KeyValuePair<Sonny.Element, ElementData> entry in equipmentElements) {
+            finalData.elementDict[entry.Key].power = entry.Value.power;
+            finalData.elementDict[entry.Key].defense = entry.Value.defense;
         }
 
         // CHARACTER SPECIFIC CODES

@@ -37,9 +37,9 @@ public class SavePopUp : KJPopUpContent
         SavePopUp h = KJPopUp.GetNew<SavePopUp>("SavePopUp");
         // The header shows the enum name, so it reads "Save" or "Load".
         h.header.text = _mode.ToString();
-        h.SetPlateToEvo(h.plate1, 0, _mode);
-        h.SetPlateToEvo(h.plate2, 1, _mode);
-        h.SetPlateToEvo(h.plate3, 2, _mode);
+        h.SetPlate(h.plate1, 0, _mode);
+        h.SetPlate(h.plate2, 1, _mode);
+        h.SetPlate(h.plate3, 2, _mode);
 
         KJPopUp.Deploy(h);
 
@@ -51,7 +51,7 @@ public class SavePopUp : KJPopUpContent
 
     }
 
-    private void SetPlateToEvo(SaveLoadPlate plate, int saveLoadIndex, Mode mode)
+    private void SetPlate(SaveLoadPlate plate, int saveLoadIndex, Mode mode)
     {
         plate.gameObject.SetActive(true);
         // Starts as slot one's save. The switches below replace it for indexes 0 to 2.
@@ -91,7 +91,7 @@ public class SavePopUp : KJPopUpContent
         }
         Profile profile = new Profile { UDID = "SN" + (saveLoadIndex + 1) + "_" };
         DataController.LoadPreviewFromCloud(profile);
-        plate.Deploy(profile, d, delegate { SetPlateToEvo(plate, saveLoadIndex, mode); });
+        plate.Deploy(profile, d, delegate { SetPlate(plate, saveLoadIndex, mode); });
     }
 
     private void Save1()

@@ -159,16 +159,16 @@ public class SplashScene : KJObject
 
 	private bool hasData ()
 	{
-		Profile[] array = new Profile[3];
-		for (int i = 0; i < array.Length; i++)
+		Profile[] profiles = new Profile[3];
+		for (int i = 0; i < profiles.Length; i++)
 		{
-			array[i] = new Profile();
-			array[i].Initialize();
+			profiles[i] = new Profile();
+			profiles[i].Initialize();
 			// Slot keys are "SN1_" to "SN3_"; the loop stops at the first slot whose preview has
 			// data.
-			array[i].UDID = "SN" + (i + 1) + "_";
-			DataController.LoadPreview(array[i]);
-			if (array[i].hasData == 1)
+			profiles[i].UDID = "SN" + (i + 1) + "_";
+			DataController.LoadPreview(profiles[i]);
+			if (profiles[i].hasData == 1)
 			{
 				return true;
 			}

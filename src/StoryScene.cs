@@ -16,12 +16,12 @@ public class StoryScene: MonoBehaviour
 	{
 		// The story's completion callback comes from the global manager; with none set, the story
 		// returns to the map.
-		KJ.VoidDelegate dl = Profile.Singleton.globalManager.onStoryDone;
-		if (dl == null)
+		KJ.VoidDelegate onDone = Profile.Singleton.globalManager.onStoryDone;
+		if (onDone == null)
 		{
-			dl = this.GoToMap;
+			onDone = this.GoToMap;
 		}
-		StoryPopup.Deploy (Profile.Singleton.globalManager.storyScript, dl);
+		StoryPopup.Deploy (Profile.Singleton.globalManager.storyScript, onDone);
 	}
 
 	private void GoToMap ()

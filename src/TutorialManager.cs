@@ -55,16 +55,16 @@ public class TutorialManager {
 
     /// <summary>
     /// Unknown keys are skipped, so stale saves cannot add tutorials. An empty string fails because
-    /// split2[1] is missing.
+    /// entry[1] is missing.
     /// </summary>
     public void Decode (string decodeString) {
         string[] split = decodeString.Split(new string[] {TOKEN}, System.StringSplitOptions.None);
         for (int i = 0; i < split.Length; i++) {
-            string[] split2 = split[i].Split(new string[] {TOKEN2}, System.StringSplitOptions.None);
-            string st1 = split2[0];
-            bool st2 = bool.Parse(split2[1]);
-            if (tutorialDict.ContainsKey(st1)) {
-                tutorialDict[st1] = st2;
+            string[] entry = split[i].Split(new string[] {TOKEN2}, System.StringSplitOptions.None);
+            string UID = entry[0];
+            bool isComplete = bool.Parse(entry[1]);
+            if (tutorialDict.ContainsKey(UID)) {
+                tutorialDict[UID] = isComplete;
             }
         }
     }

@@ -57,14 +57,14 @@ public class Zone1Script : CoreScript
     /// </summary>
     public static StoryCharacter GetCharacterData(string id)
     {
-        CharacterContainer list = CharacterContainer.Load("character");
+        CharacterContainer container = CharacterContainer.Load("character");
         StoryCharacter storyChar = null;
         _StoryCharacterData data = null;
-        foreach (_StoryCharacterData storyCharacter in list.storyCharacter)
+        foreach (_StoryCharacterData entry in container.storyCharacter)
         {
-            if (storyCharacter.UID == id)
+            if (entry.UID == id)
             {
-                data = storyCharacter;
+                data = entry;
             }
         }
 
