@@ -46,7 +46,7 @@ public class Profile {
     public const int MINIMUM_ZONE_FOR_RATEME = 3;
     public const int MINIMUM_FIGHT_FOR_RATEME = 2;
     public const int GAP_FOR_RATEME = 15;
-    public int ratemeGap = 15;
+    public int ratemeGap = GAP_FOR_RATEME;
     public const int MAXIMUM_TIMES_FOR_RATEME = 3;
     public int ratemeCount = 0;
     public string appleId = "YOUR_APPLE_APP_ID";

@@ -39,7 +39,7 @@ public class SettingsPopup : KJPopUpContent
 
         p.UpdateButtons();
 
-        p.versionField.text = "Version 1.6.8";
+        p.versionField.text = Profile.version;
 
         KJPopUp.Deploy(p);
 

@@ -48,7 +48,7 @@ public class SplashScene : KJObject
 		blacker.color = new Color (0f, 0f, 0f, bAlpha);
 		KJCanary.PlayRenderedMusic ("Overworld2");
 
-		version.text = "Version 1.6.8";
+		version.text = Profile.version;
 		// Taps are ignored for the first 0.2 seconds.
 		KJTime.Add (this.SetReady, 0.2f, 1);
 
