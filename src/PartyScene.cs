@@ -43,17 +43,17 @@ public class PartyScene : MonoBehaviour
 
 	private void DeployPartyPlate(UnitProfile unitProfile, int index, float offset)
 	{
-		PartyPlate component = UnityEngine.Object.Instantiate<GameObject>(this.partyPlatePrefab).GetComponent<PartyPlate>();
-		component.Deploy(unitProfile, false);
+		PartyPlate plate = UnityEngine.Object.Instantiate(this.partyPlatePrefab).GetComponent<PartyPlate>();
+		plate.Deploy(unitProfile, false);
 		// Any plate's change refreshes all plates, so shared state stays consistent across them.
-		component.refreshDelegate = this.RefreshPlates;
-		component.transform.parent = this.canvas.transform;
+		plate.refreshDelegate = this.RefreshPlates;
+		plate.transform.parent = this.canvas.transform;
 		// Scale is reset after reparenting so the canvas scale does not shrink or grow the plate.
-		component.transform.localScale = Vector3.one;
-		component.index = index;
-		KJMath.SetX(component, 0f);
-		KJMath.SetY(component, this.plateGap * index + offset);
-		this.partyPlateList.Add(component);
+		plate.transform.localScale = Vector3.one;
+		plate.index = index;
+		KJMath.SetX(plate, 0f);
+		KJMath.SetY(plate, this.plateGap * index + offset);
+		this.partyPlateList.Add(plate);
 	}
 
 
